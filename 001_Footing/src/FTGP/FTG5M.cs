@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Windows.Controls;
 using System.Windows;
-using FreeRun;
 
 namespace Footing
 {

@@ -43,7 +43,7 @@ namespace Footing
             double KyFACTOR;
             double s8 = m_ferunData.totdepth - m_ferunData.ftgdepth;
             s8 = Math.Max(s8, 0.0);
-            double slPhiAngleRAD = m_ferunData.dflts.sl_frang / m_ferunData.CONV1;
+            double slPhiAngleRAD = m_ferunData.dflts.sl_frang / 0.01745329252;  // in degrees for the table below; the trigonometry takes dflts.sl_frang, in radians
             double Cohesion = m_ferunData.dflts.sl_cohn;
 
             if (flag == 1)//calling function refers to 355
@@ -118,9 +118,9 @@ namespace Footing
                         if (!(v >= 0))
                         {
                             d8 = m_ferunData.f * (s8 * m_ferunData.dflts.sl_den * m_ferunData.dim.ftgx * m_ferunData.dim.ftgz + m_ferunData.d8 + m_ferunData.s1);//dead load calculation
-                            phi = 0.7853981633974483 + (slPhiAngleRAD / 2.0);
+                            phi = 0.7853981633974483 + (m_ferunData.dflts.sl_frang / 2.0);
                             tanphi = Math.Tan(phi);
-                            KyFACTOR = tanphi * Math.Tan((2.0 * slPhiAngleRAD) / 3.0);
+                            KyFACTOR = tanphi * Math.Tan((2.0 * m_ferunData.dflts.sl_frang) / 3.0);
                             depth = Math.Max(m_ferunData.dim.ftgx, m_ferunData.dim.ftgz);
                             m_ferunData.l = Math.Min(m_ferunData.dim.ftgx, m_ferunData.dim.ftgz);
                             if (slPhiAngleRAD <= 20)
@@ -162,12 +162,12 @@ namespace Footing
                             width = 1.0 + KqFACTOR * s8 / depth;
                             if (s8 <= uboverd)
                             {
-                                d9 = 2 * Cohesion * s8 * (depth + m_ferunData.l) + m_ferunData.dflts.sl_den * s8 * s8 * (2.0 * width * depth - m_ferunData.l - depth) * KyFACTOR * Math.Tan(slPhiAngleRAD);
+                                d9 = 2 * Cohesion * s8 * (depth + m_ferunData.l) + m_ferunData.dflts.sl_den * s8 * s8 * (2.0 * width * depth - m_ferunData.l - depth) * KyFACTOR * Math.Tan(m_ferunData.dflts.sl_frang);
                             }
                             else
                             {
                                 width = Math.Min(width, 1.0 + KqFACTOR * uboverd / depth);
-                                d9 = (2 * Cohesion * uboverd * (depth + m_ferunData.l)) + m_ferunData.dflts.sl_den * (2 * s8 - uboverd) * (2 * width * depth + m_ferunData.l - depth) * uboverd * KyFACTOR * Math.Tan(slPhiAngleRAD);
+                                d9 = (2 * Cohesion * uboverd * (depth + m_ferunData.l)) + m_ferunData.dflts.sl_den * (2 * s8 - uboverd) * (2 * width * depth + m_ferunData.l - depth) * uboverd * KyFACTOR * Math.Tan(m_ferunData.dflts.sl_frang);
                             }
 
                             if (m_ferunData.w_[0, h] > 0)

@@ -1,9 +1,7 @@
 using System;
-using SpreadFooting.Design;
 using System.Data;
 using System.Windows;
 using Microsoft.Win32;
-using SpreadFooting.Design.CAD;
 
 namespace SpreadFooting.SFD
 {

@@ -456,9 +456,12 @@ namespace Footing
         {
             if (m_ferunData != null)
             {
-                bars.desig = null;
-                bars.dia = null;
-                bars.xarea = null;
+                if (bars != null)
+                {
+                    bars.desig = null;
+                    bars.dia = null;
+                    bars.xarea = null;
+                }
                 bars = null;
                 DesignMomentColumn = null;
                 DesignMomentCombo = null;

@@ -94,6 +94,7 @@ namespace SpreadFooting.GUI
                 m_SFDocumnet.m_FactorArray[ItemSelected - 1].Roof = m_FactorStruct.Roof;
                 m_SFDocumnet.m_FactorArray[ItemSelected - 1].Seismic = m_FactorStruct.Seismic;
                 m_SFDocumnet.m_FactorArray[ItemSelected - 1].Wind = m_FactorStruct.Wind;
+                m_SFDocumnet.m_FactorArray[ItemSelected - 1].ComboString = m_FactorStruct.ComboString;
 
                 m_SFDocumnet.DTableLdCmb.Rows.RemoveAt(ItemSelected - 1);
 
@@ -176,8 +177,8 @@ namespace SpreadFooting.GUI
                 }
                 else if (Value < 0.0)
                 {
-                    Equation += " ";
-                    Temp = Validations.DisplayFormatDoubleValue(Value);
+                    Equation += " - ";
+                    Temp = Validations.DisplayFormatDoubleValue(Math.Abs(Value));
                     Equation += Temp;
                     Equation += Abbrev;
                 }

@@ -1348,6 +1348,7 @@ namespace SpreadFooting.GUI
                 v_Message.Title = "Error";
                 v_Message.ShowDialog();
                 v_Message = null;
+                sfsolution.Dispose();
             }
             else
             {
@@ -1368,6 +1369,7 @@ namespace SpreadFooting.GUI
                     v_Message.Title = "Error";
                     v_Message.ShowDialog();
                     v_Message = null;
+                    sfsolution.Dispose();
                     return;
                 }
 

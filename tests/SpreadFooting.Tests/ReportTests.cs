@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using Footing;
+using Xunit;
+
+namespace SpreadFooting.Tests
+{
+    /// <summary>
+    /// The Solve job's design report, written through CFnPrint
+    /// </summary>
+    public class ReportTests : IDisposable
+    {
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "sf-report-" + Guid.NewGuid().ToString("N"));
+
+        public ReportTests()
+        {
+            Directory.CreateDirectory(m_Dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_Dir, true);
+        }
+
+        /// <summary>
+        /// Depth of the groups along the text, with escaped braces and backslashes skipped; -1 where the
+        /// root group closes before the end, else the depth at the end.
+        /// </summary>
+        private static int GroupsLeftOpen(string rtf)
+        {
+            int depth = 0;
+            string text = rtf.TrimEnd();
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] == '\\')
+                    i++;
+                else if (text[i] == '{')
+                    depth++;
+                else if (text[i] == '}' && --depth == 0 && i != text.Length - 1)
+                    return -1;
+            }
+            return depth;
+        }
+
+        [Fact]
+        public void SolveWritesOneCompleteReport()
+        {
+            Engine engine = new Engine();
+            engine.Combos.AddRange(new[] { "1.2D + 1.6L", "0.9D + 1.6W" });
+            engine.AddLoad(1, -100, -50, 20, 40);
+            string project = Path.Combine(m_Dir, "proj");
+
+            Assert.Equal(1, engine.Solve(project));
+
+            string rtf = File.ReadAllText(project + ".rtf");
+            Assert.Equal("{\\rtf1", Encoding.ASCII.GetString(File.ReadAllBytes(project + ".rtf"), 0, 6));
+            Assert.Equal(0, GroupsLeftOpen(rtf));
+            foreach (int heading in new[] { 266, 343, 346, 347 })
+                Assert.Contains(CD4SCN.scns[heading].Trim(), rtf);
+            Assert.Contains("FOOTING ID : F-1", rtf);
+            Assert.Contains("X Dimension = " + (engine.Data.dim.ftgx / 12).ToString("f3").PadLeft(12) + "  Ft", rtf);
+            Assert.Contains("Z Dimension = " + (engine.Data.dim.ftgz / 12).ToString("f3").PadLeft(12) + "  Ft", rtf);
+            Assert.Contains("SHEAR STRESSES (ONE WAY)", rtf);
+            Assert.Contains("BOTTOM STEEL DESIGN", rtf);
+            Assert.Contains("HORIZONTAL KEY DESIGN", rtf);
+
+            // Every pass of the design loop starts the report afresh
+            new FTG4AM().ftg4am();
+            new FTG4M().ftg4m();
+            engine.Data.m_CFnPrint.EndRTF();
+            engine.Data.m_CFnPrint.fclose();
+            rtf = File.ReadAllText(project + ".rtf");
+            Assert.Single(Regex.Matches(rtf, "FOOTING ID"));
+            Assert.Equal(0, GroupsLeftOpen(rtf));
+        }
+
+        [Fact]
+        public void UnbalancedFragmentsLeaveTheRootGroupOpenUntilTheEnd()
+        {
+            ferunData.NewInstance.gProjectPath = Path.Combine(m_Dir, "frag");
+            CFnPrint print = new CFnPrint();
+            print.WriteRTF();
+            print.fnprint("\\par }}} \\{literal\\} \\\\");
+            print.fnprint("{\\b still {open");
+            print.EndRTF();
+            print.fclose();
+
+            string rtf = File.ReadAllText(Path.Combine(m_Dir, "frag.rtf"));
+            Assert.Equal(0, GroupsLeftOpen(rtf));
+            Assert.Contains("\\{literal\\} \\\\", rtf);
+            Assert.EndsWith("still {open\r\n}}}", rtf);
+        }
+    }
+}
