@@ -50,6 +50,8 @@ namespace SpreadFooting.Tests
             Engine engine = new Engine();
             engine.Combos.AddRange(new[] { "1.2D + 1.6L", "0.9D + 1.6W" });
             engine.AddLoad(1, -100, -50, 20, 40);
+            engine.Loads[1].ZWind = 100;            // top steel and a rectangular plan: fragments that close one group too many
+            engine.Dim.ftgz = 10;
             string project = Path.Combine(m_Dir, "proj");
 
             Assert.Equal(1, engine.Solve(project));
@@ -64,6 +66,7 @@ namespace SpreadFooting.Tests
             Assert.Contains("Z Dimension = " + (engine.Data.dim.ftgz / 12).ToString("f3").PadLeft(12) + "  Ft", rtf);
             Assert.Contains("SHEAR STRESSES (ONE WAY)", rtf);
             Assert.Contains("BOTTOM STEEL DESIGN", rtf);
+            Assert.Contains("TOP STEEL DESIGN", rtf);
             Assert.Contains("HORIZONTAL KEY DESIGN", rtf);
 
             // Every pass of the design loop starts the report afresh
