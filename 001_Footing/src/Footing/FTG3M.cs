@@ -16,7 +16,8 @@ namespace Footing
         private const double WT_SC = 0.75;
 
         // the pressure picture of the case in hand
-        private double m_A, m_depldx, m_depldz, m_fcenx, m_fcenz;
+        private double m_A, m_fcenx, m_fcenz;
+        private double m_q1, m_q2, m_R3, m_Fn9;  // corner pressures at (0, 0), (ftgx, 0), (0, ftgz) and (ftgx, ftgz)
         private double[] m_Fn = new double[5];
 
         public FTG3M()
@@ -208,19 +209,22 @@ namespace Footing
                 + (ftgld[3] * m_fcenz + ftgld[4] * (ftgz - m_fcenz)) * m_fcenx) * m_A + F1;
             if (m_ferunData.u1 == 0) m_ferunData.u1 = 0.1;
 
-            m_depldz = (m_ferunData.t_[i, j] * m_ferunData.u_[i, j] - m_A * m_ferunData.d8 * m_ferunData.dim.colofz - F1 * m_ferunData.dim.colofz +
+            double depldz = (m_ferunData.t_[i, j] * m_ferunData.u_[i, j] - m_A * m_ferunData.d8 * m_ferunData.dim.colofz - F1 * m_ferunData.dim.colofz +
                 ((ftgld[1] * (ftgx - m_fcenx) + ftgld[4] * m_fcenx) * (ftgz - m_fcenz) * (ftgz - m_fcenz) -
                 (ftgld[2] * (ftgx - m_fcenx) + ftgld[3] * m_fcenx) * m_fcenz * m_fcenz) / 2 * m_A) / m_ferunData.u1 + m_ferunData.dim.colofz;
 
-            m_depldx = (m_ferunData.v_[i, j] * m_ferunData.u_[i, j] - m_A * m_ferunData.d8 * m_ferunData.dim.colofx - F1 * m_ferunData.dim.colofx +
+            double depldx = (m_ferunData.v_[i, j] * m_ferunData.u_[i, j] - m_A * m_ferunData.d8 * m_ferunData.dim.colofx - F1 * m_ferunData.dim.colofx +
                 ((ftgld[1] * (ftgz - m_fcenz) + ftgld[2] * m_fcenz) * (ftgx - m_fcenx) * (ftgx - m_fcenx) -
                 (ftgld[4] * (ftgz - m_fcenz) + ftgld[3] * m_fcenz) * m_fcenx * m_fcenx) / 2 * m_A) / m_ferunData.u1 + m_ferunData.dim.colofx;
 
-            if (Math.Abs(m_depldx) > ftgx / 2 || Math.Abs(m_depldz) > ftgz / 2)
+            if (Math.Abs(depldx) > ftgx / 2 || Math.Abs(depldz) > ftgz / 2)
                 return false;
 
-            return m_FTG4AM.FN9(m_depldz, m_depldx) >= 0 && m_FTG4AM.FN9(-m_depldz, -m_depldx) >= 0 &&
-                   m_FTG4AM.FN9(m_depldz, -m_depldx) >= 0 && m_FTG4AM.FN9(-m_depldz, m_depldx) >= 0;
+            m_Fn9 = m_FTG4AM.FN9(depldz, depldx);
+            m_q1 = m_FTG4AM.FN9(-depldz, -depldx);
+            m_R3 = m_FTG4AM.FN9(depldz, -depldx);
+            m_q2 = m_FTG4AM.FN9(-depldz, depldx);
+            return m_q1 >= 0 && m_q2 >= 0 && m_R3 >= 0 && m_Fn9 >= 0;
         }
 
         /// <summary>
@@ -228,11 +232,9 @@ namespace Footing
         /// </summary>
         private double Pressure(double x, double z)
         {
-            double ftgx = m_ferunData.dim.ftgx;
-            double ftgz = m_ferunData.dim.ftgz;
-            double atz0 = m_FTG4AM.FN8(x, m_FTG4AM.FN9(-m_depldz, -m_depldx), m_FTG4AM.FN9(-m_depldz, m_depldx), ftgx);
-            double atzmax = m_FTG4AM.FN8(x, m_FTG4AM.FN9(m_depldz, -m_depldx), m_FTG4AM.FN9(m_depldz, m_depldx), ftgx);
-            return m_FTG4AM.FN8(z, atz0, atzmax, ftgz);
+            double atz0 = m_FTG4AM.FN8(x, m_q1, m_q2, m_ferunData.dim.ftgx);
+            double atzmax = m_FTG4AM.FN8(x, m_R3, m_Fn9, m_ferunData.dim.ftgx);
+            return m_FTG4AM.FN8(z, atz0, atzmax, m_ferunData.dim.ftgz);
         }
 
         /// <summary>
