@@ -55,7 +55,8 @@ namespace SpreadFooting.Tests
             doc.m_DesignIncrementStruct.IncrementT = 2.5;
             doc.m_DesignStruct.FOSSliding = 1.75;
             doc.m_SoilPStruct.PhiAngle = 0.5;
-            foreach (string combo in new[] { "1.4D", "1.2D + 1.6L + 0.5R", "1.2D - 0.8W + 1.6R" })
+            string[] combos = { "1.4D", "1.2D + 1.6L + 0.5R", "1.2D - 0.8W + 1.6R" };
+            foreach (string combo in combos)
                 doc.m_FactorArray.Add(new LoadFactorStruct { ComboString = combo });
             doc.m_LoadsArray.Add(1, new ColumnLoadsStruct { LoadId = 1, LoadDescription = "North column", VertLd = -450, ZLive = 12.5, XHoriz = 30 });
             doc.m_LoadsArray.Add(4, new ColumnLoadsStruct { LoadId = 4, LoadDescription = "Crane", VertWind = 80, XSeismic = -5, ZHoriz = -2 });
@@ -77,13 +78,13 @@ namespace SpreadFooting.Tests
             Assert.Equal(new[] { 40, 2.5, 420, 9, 2.5, 1.75, 0.5 }, new[] { read.m_FDataStruct.ColDimsX, read.m_FDataStruct.FootingDimZ,
                 read.m_MPropStruct.SteelFy, read.m_MaxMinStruct.MaxRatioZ, read.m_DesignIncrementStruct.IncrementT,
                 read.m_DesignStruct.FOSSliding, read.m_SoilPStruct.PhiAngle });
-            Assert.Equal(3, read.m_FactorArray.Count);
+            Assert.Equal(combos, read.m_FactorArray.Select(f => f.ComboString));
             Assert.Equal(new[] { 1.4, 0, 0, 0, 0 }, Factors(read.m_FactorArray[0]));
             Assert.Equal(new[] { 1.2, 1.6, 0, 0, 0.5 }, Factors(read.m_FactorArray[1]));
             Assert.Equal(new[] { 1.2, 0, -0.8, 0, 1.6 }, Factors(read.m_FactorArray[2]));
             Assert.Equal(new[] { 1, 4 }, read.m_LoadsArray.Keys);
             ColumnLoadsStruct north = read.m_LoadsArray[1], crane = read.m_LoadsArray[4];
-            Assert.Equal("North column", north.LoadDescription.Trim());
+            Assert.Equal(new[] { "North column", "Crane" }, new[] { north.LoadDescription, crane.LoadDescription });
             Assert.Equal(new[] { -450, 12.5, 30, 80, -5, -2 }, new[] { north.VertLd, north.ZLive, north.XHoriz, crane.VertWind, crane.XSeismic, crane.ZHoriz });
             Assert.Equal(1, read.m_SLoadsStruct.SLoadsPresent);
             Assert.Equal(4.8, read.m_SLoadsStruct.Quad3);
@@ -116,7 +117,7 @@ namespace SpreadFooting.Tests
             Assert.Equal(combos.Length, doc.m_FactorArray.Count);
             for (int i = 0; i < combos.Length; i++)
             {
-                Assert.Equal(combos[i], doc.m_FactorArray[i].ComboString.Trim());
+                Assert.Equal(combos[i], doc.m_FactorArray[i].ComboString);
                 Assert.Equal(factors[i], Factors(doc.m_FactorArray[i]));
             }
             Assert.Equal(new[] { 3.0, 1, 1 }, new[] { doc.m_DesignIncrementStruct.IncrementL, doc.m_DesignIncrementStruct.IncrementT, doc.m_DesignIncrementStruct.IncrementK });

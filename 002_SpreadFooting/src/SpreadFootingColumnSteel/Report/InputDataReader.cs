@@ -405,7 +405,7 @@ namespace SpreadFooting
 							if ( string.Compare( buffer, InputDataHeader.InputCombos[0], true) == 0 )
 							{	// Combo
 								FactorStruct = new LoadFactorStruct();
-								FactorStruct.ComboString = jobBuf;
+								FactorStruct.ComboString = jobBuf.Trim();
 								GetFactorsFromString();
 								m_SFDocument.m_FactorArray.Add(FactorStruct);
 								continue;
@@ -415,7 +415,7 @@ namespace SpreadFooting
 							if ( string.Compare( buffer, InputDataHeader.InputLoads[0], true) == 0)
 							{	// LoadDescription
 								LoadStruct = new ColumnLoadsStruct();
-								LoadStruct.LoadDescription = jobBuf;
+								LoadStruct.LoadDescription = jobBuf.Trim();
 								continue;
 							}
 							
