@@ -80,6 +80,29 @@ namespace SpreadFooting.Tests
         }
 
         [Fact]
+        public void AFailingStageReturnsTheErrorWithItsMessage()
+        {
+            Engine engine = new Engine();
+            for (int i = 0; i < 101; i++)           // one more combination than the engine's tables hold
+                engine.Combos.Add("1.4D");
+            engine.AddLoad(1, -100, 0, 0, 40);
+
+            Assert.Equal(-1, engine.Size());
+            ferunData data = engine.Data;
+            Func<int>[] stages = { () => new FTG2M().ftg2m(), () => new FTG3AM().ftg3am(0, 1, 1), () => new FTG3M().ftg3m(),
+                () => new FTG4AM().ftg4am(), () => new FTG4M().ftg4m() };
+            foreach (Func<int> stage in stages)
+            {
+                data.gMessageText = null;
+                Assert.Equal(-1, stage());
+                Assert.NotNull(data.gMessageText);
+            }
+            data.gMessageText = null;
+            new FTG5M().ftg5m();
+            Assert.NotNull(data.gMessageText);
+        }
+
+        [Fact]
         public void UnbalancedFragmentsLeaveTheRootGroupOpenUntilTheEnd()
         {
             ferunData.NewInstance.gProjectPath = Path.Combine(m_Dir, "frag");

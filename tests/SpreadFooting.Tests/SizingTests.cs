@@ -60,11 +60,11 @@ namespace SpreadFooting.Tests
         }
 
         [Fact]
-        public void SoilFrictionCanOnlyAddToTheUpliftResistance()
+        public void SoilFrictionAddsToTheUpliftResistance()
         {
             double withoutFriction = PlanWithSoilFriction(0);
             Assert.Equal(132, withoutFriction);
-            Assert.True(PlanWithSoilFriction(30) <= withoutFriction);
+            Assert.True(PlanWithSoilFriction(30) < withoutFriction);
         }
     }
 }

@@ -151,7 +151,7 @@ namespace Footing
             }
             catch (Exception exc0)
             {
-
+                m_ferunData.gMessageText = exc0.Message;
             }
         }
 

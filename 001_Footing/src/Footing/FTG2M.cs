@@ -111,7 +111,8 @@ namespace Footing
             }
             catch (Exception ex)
             {
-                return 1;
+                m_ferunData.gMessageText = ex.Message;
+                return -1;
             }
         }
     }

@@ -35,7 +35,7 @@ namespace Footing
         /// <summary>
         /// Sets shrstr1[1..4], shrstr2[1..4], maxall1, maxall2 and dowels
         /// </summary>
-        /// <returns> 1 : done, -1 : shear fails (check mode) or the thickness passes the maximum dimensions</returns>
+        /// <returns> 1 : done, -1 : shear fails (check mode), the thickness passes the maximum dimensions, or an error</returns>
         public int ftg3m()
         {
             try
@@ -185,9 +185,10 @@ namespace Footing
 
                 return 1;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return 1;
+                m_ferunData.gMessageText = ex.Message;
+                return -1;
             }
         }
 

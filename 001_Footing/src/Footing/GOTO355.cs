@@ -162,7 +162,7 @@ namespace Footing
                             width = 1.0 + KqFACTOR * s8 / depth;
                             if (s8 <= uboverd)
                             {
-                                d9 = 2 * Cohesion * s8 * (depth + m_ferunData.l) + m_ferunData.dflts.sl_den * s8 * s8 * (2.0 * width * depth - m_ferunData.l - depth) * KyFACTOR * Math.Tan(m_ferunData.dflts.sl_frang);
+                                d9 = 2 * Cohesion * s8 * (depth + m_ferunData.l) + m_ferunData.dflts.sl_den * s8 * s8 * (2.0 * width * depth + m_ferunData.l - depth) * KyFACTOR * Math.Tan(m_ferunData.dflts.sl_frang);
                             }
                             else
                             {

@@ -323,7 +323,7 @@ namespace Footing
                                         len = m_ferunData.dim.ftgz - zcor2j;
                                         len2 = len * len;
                                         c4 = -Fn4 * A * len2 / 2;
-                                        if (X >= len)
+                                        if (X >= zcor2j)
                                         {
                                             press_x0_z2 = press_xmax_z2 = FN8(zcor2j, press_start, press_end, span);
                                             c4 += press_x0_z2 * (X - zcor2j) * (X - zcor2j) / 6;
@@ -679,7 +679,8 @@ namespace Footing
             }
             catch (Exception ex5)
             {
-                return 1;
+                m_ferunData.gMessageText = ex5.Message;
+                return -1;
             }
         }
     }

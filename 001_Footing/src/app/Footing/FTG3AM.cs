@@ -434,9 +434,10 @@ namespace Footing
                 }
                 result = flag;
             }
-            catch (Exception )
+            catch (Exception ex)
             {
-                return 0;
+                m_ferunData.gMessageText = ex.Message;
+                return -1;
             }
 
             return result;

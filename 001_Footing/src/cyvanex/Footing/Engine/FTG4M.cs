@@ -21,7 +21,8 @@ namespace Footing
 		/// Does design of bottom and top reinforcing in both directions of the footing.
 		/// </summary>
 		/// <returns> 0 : if  results not OK
-		///           1 : if  results OK</returns>
+		///           1 : if  results OK
+		///          -1 : if  the design or its report fails</returns>
 		public int ftg4m()
 		{
 			int i;
@@ -955,9 +956,10 @@ namespace Footing
 
 				return(1);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{	
-				return(1);
+				m_ferunData.gMessageText = ex.Message;
+				return(-1);
 			}
 		}
 	}
