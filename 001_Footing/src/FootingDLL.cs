@@ -234,6 +234,7 @@ namespace Footing
                 {
                     l = 1;
                     Equation = Equation.Substring(1);
+                    rc--;
                 }
                 else if (string.Compare(M_Sign, "+", true) == 0)
                 {
@@ -248,14 +249,15 @@ namespace Footing
                     if (string.Compare(M_Sign, " ", true) == 0)
                     {
                         Equation = Equation.Substring(1);
+                        rc--;
                     }
-                    Factor = Equation.Substring(0, (rc - 2));  // Extract the factor
+                    Factor = Equation.Substring(0, rc);  // Extract the factor
                 }
                 else
                 {
                     Factor = Equation.Substring(0, rc);
                 }
-                if (string.Compare(Factor, " ", true) == 0)
+                if (Factor.Trim().Length == 0)
                 {
                     Factor = "1";
                 }

@@ -18,7 +18,7 @@ namespace SpreadFooting
         public const int LESSTHAN = 10;
         public const int GREATERTHAN = 20;
         public const int LESSTHANOREQUAL = 30;
-        public const int GREATERTHANOREQUAL = 40;
+        public const int GREATERTHANOREQUAL = 50;
         public const int EQUAL = 40;
 
         public const double TLEVEL = 0.000001;

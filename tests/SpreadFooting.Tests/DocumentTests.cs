@@ -10,6 +10,7 @@ namespace SpreadFooting.Tests
     /// <summary>
     /// Projects (.sfd) through SFDocument, InputDataWriter and InputDataReader. The program joins the
     /// folder and the name with "\\": under Linux the file is then a name with a backslash in m_Root.
+    /// Also the unit codes and the value comparisons that the screens rest on.
     /// </summary>
     public class DocumentTests : IDisposable
     {
@@ -29,8 +30,8 @@ namespace SpreadFooting.Tests
 
         private SFDocument NewDocument(string name)
         {
-            SFDocument doc = SFDocument.Instance;
-            doc = SFDocument.NewInstance;
+            SFDocument.Instance.Dispose();          // as File > Open and File > New leave it
+            SFDocument doc = SFDocument.NewInstance;
             doc.m_ProjectFilePath = m_Dir;
             doc.m_ProjectFileName = name;
             return doc;
@@ -55,7 +56,7 @@ namespace SpreadFooting.Tests
             doc.m_DesignIncrementStruct.IncrementT = 2.5;
             doc.m_DesignStruct.FOSSliding = 1.75;
             doc.m_SoilPStruct.PhiAngle = 0.5;
-            string[] combos = { "1.4D", "1.2D + 1.6L + 0.5R", "1.2D - 0.8W + 1.6R" };
+            string[] combos = { "1.4D", "1.2D + 1.6L + 0.5R", "1.2D - 0.8W + 1.6R", "1.2D - W - 0.5E" };
             foreach (string combo in combos)
                 doc.m_FactorArray.Add(new LoadFactorStruct { ComboString = combo });
             doc.m_LoadsArray.Add(1, new ColumnLoadsStruct { LoadId = 1, LoadDescription = "North column", VertLd = -450, ZLive = 12.5, XHoriz = 30 });
@@ -82,6 +83,7 @@ namespace SpreadFooting.Tests
             Assert.Equal(new[] { 1.4, 0, 0, 0, 0 }, Factors(read.m_FactorArray[0]));
             Assert.Equal(new[] { 1.2, 1.6, 0, 0, 0.5 }, Factors(read.m_FactorArray[1]));
             Assert.Equal(new[] { 1.2, 0, -0.8, 0, 1.6 }, Factors(read.m_FactorArray[2]));
+            Assert.Equal(new[] { 1.2, 0, -1, -0.5, 0 }, Factors(read.m_FactorArray[3]));
             Assert.Equal(new[] { 1, 4 }, read.m_LoadsArray.Keys);
             ColumnLoadsStruct north = read.m_LoadsArray[1], crane = read.m_LoadsArray[4];
             Assert.Equal(new[] { "North column", "Crane" }, new[] { north.LoadDescription, crane.LoadDescription });
@@ -124,6 +126,26 @@ namespace SpreadFooting.Tests
             MinMaxDimsStruct m = doc.m_MaxMinStruct;
             Assert.Equal(new[] { 3.0, 3, 20, 20, 1, 1, 12, 12 }, new[] { m.MinDimX, m.MinDimZ, m.MaxDimX, m.MaxDimZ, m.MinRatioX, m.MinRatioZ, m.MaxRatioX, m.MaxRatioZ });
             Assert.Empty(doc.m_LoadsArray);
+        }
+
+        [Fact]
+        public void AngleUnitCodesReadBackAsWritten()
+        {
+            SFDocument doc = NewDocument("angles");
+            foreach (int code in new[] { 0, 1 })
+            {
+                Assert.Equal(code, doc.GetUnitIntegerAngle(doc.GetUnitAbbAngle(code)));
+                Assert.Equal(doc.GetUnitAbbreviationAngle(code), doc.GetUnitAbbAngle(code));
+            }
+        }
+
+        [Fact]
+        public void FloatingPointComparisonsKeepTheirOwnFlags()
+        {
+            Assert.False(Validations.FPointCompare(10, 1, Global.EQUAL));
+            Assert.True(Validations.FPointCompare(1 + 1E-08, 1, Global.EQUAL));
+            Assert.True(Validations.FPointCompare(10, 1, Global.GREATERTHANOREQUAL));
+            Assert.False(Validations.FPointCompare(1, 10, Global.GREATERTHANOREQUAL));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace SpreadFooting.Tests
         {
             ferunData.NewInstance.Dispose();
             FootingDLL dll = new FootingDLL();
-            dll.SetCombinations(new List<string> { "1.4D", "1.2D + 1.6L + 0.5R", "1.20D - 0.80W + 1.60R", "1.2D + L - 1.4E + 0.2R" });
+            dll.SetCombinations(new List<string> { "1.4D", "1.2D + 1.6L + 0.5R", "1.20D - 0.80W + 1.60R", "1.2D + L - 1.4E + 0.2R", "0.9D -0.8W - E + 0.5R" });
 
             List<CombFactors> f = ferunData.Instance.pLoadFactors;
             double[][] expected =
@@ -24,6 +24,7 @@ namespace SpreadFooting.Tests
                 new[] { 1.2, 1.6, 0, 0, 0.5 },
                 new[] { 1.2, 0, -0.8, 0, 1.6 },
                 new[] { 1.2, 1, 0, -1.4, 0.2 },
+                new[] { 0.9, 0, -0.8, -1, 0.5 },
             };
             for (int i = 0; i < expected.Length; i++)
                 Assert.Equal(expected[i], new[] { f[i].Dead, f[i].Live, f[i].Wind, f[i].Seismic, f[i].Roof });

@@ -475,7 +475,7 @@ namespace SpreadFooting.GUI
                 switch (sKey)
                 {
                     case "Escape":
-                        this.Close();
+                        btn_SFUnitCancel_Click(sender, e);
                         break;
                 }
             }

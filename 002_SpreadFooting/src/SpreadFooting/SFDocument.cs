@@ -86,16 +86,13 @@ namespace SpreadFooting.SFD
         }
 
         /// <summary>
-        /// Replaces an existing instance with a new SFDocument
+        /// Replaces the instance, if any, with a new SFDocument
         /// </summary>
         public static SFDocument NewInstance
         {
             get
             {
-                if(m_SFDocumnet != null)
-                {
-                    m_SFDocumnet = new SFDocument();
-                }
+                m_SFDocumnet = new SFDocument();
                 return m_SFDocumnet;
             }
         }
@@ -471,13 +468,13 @@ namespace SpreadFooting.SFD
         /// <returns>String</returns>
         public string GetUnitAbbAngle(int Units)
         {
-            //Angle : U_DEG = 0, U_RAD = 1
+            //Angle : U_RAD = 0, U_DEG = 1
             string temp = "";
 
             switch (Units)
             {
-                case 0: temp = "Deg"; break;
-                case 1: temp = "Rad"; break;
+                case 0: temp = "Rad"; break;
+                case 1: temp = "Deg"; break;
             }
 
             return temp;

@@ -101,7 +101,8 @@ namespace SpreadFooting.SFD {
         string a=Convert.ToString(obj.Text);
         string[] val = a.Split('.');
         int retval = 0;
-        retval = val[1].Length;
+        if (val.Length > 1)
+            retval = val[1].Length;
         return retval;
      }
 
@@ -116,7 +117,8 @@ namespace SpreadFooting.SFD {
           string a=Convert.ToString(obj.Text);
           string[] val = a.Split('.');
           int retval = 0;
-          retval = val[1].Length;
+          if (val.Length > 1)
+            retval = val[1].Length;
           return retval;
         }
 
@@ -546,7 +548,7 @@ namespace SpreadFooting.SFD {
                     errMessage.Title = "Error";
                     errMessage.ShowDialog();
                     textBox.Focus();
-                    return -1;
+                    return indx;
                 }
 
             }
@@ -722,7 +724,7 @@ namespace SpreadFooting.SFD {
             if (flag == 30)
                 result = (nVal1 < (nVal2 + 1E-06));
 
-            if (flag == 40)
+            if (flag == 50)
                 result = (nVal2 - 1E-06) < nVal1;
 
             return result;

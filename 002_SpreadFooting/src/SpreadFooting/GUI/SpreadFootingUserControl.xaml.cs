@@ -52,9 +52,10 @@ namespace SpreadFooting.GUI
                 SFDocument.refMianPanel.Width = 200;
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-               
+                System.Windows.MessageBox.Show(ex.Message);
+                throw;
             }
         }
 
@@ -261,6 +262,11 @@ namespace SpreadFooting.GUI
                 }
                 catch (System.Exception)
                 {
+                    ErrorMessage v_Message = new ErrorMessage("The file could not be read.");
+                    v_Message.Owner = Application.Current.MainWindow;
+                    v_Message.Title = "Error";
+                    v_Message.ShowDialog();
+                    v_Message = null;
                 }
 
             }
@@ -279,9 +285,20 @@ namespace SpreadFooting.GUI
             }
             else
             {
-                InputDataWriter idw = new InputDataWriter();
-                idw.WriteFile();
-                m_SFDocumnet.m_FileWasModified = false;
+                try
+                {
+                    InputDataWriter idw = new InputDataWriter();
+                    idw.WriteFile();
+                    m_SFDocumnet.m_FileWasModified = false;
+                }
+                catch (System.Exception)
+                {
+                    ErrorMessage v_Message = new ErrorMessage("The file could not be saved.");
+                    v_Message.Owner = Application.Current.MainWindow;
+                    v_Message.Title = "Error";
+                    v_Message.ShowDialog();
+                    v_Message = null;
+                }
             }
         }
 
@@ -319,6 +336,11 @@ namespace SpreadFooting.GUI
             }
             catch (System.Exception)
             {
+                ErrorMessage v_Message = new ErrorMessage("The file could not be saved.");
+                v_Message.Owner = Application.Current.MainWindow;
+                v_Message.Title = "Error";
+                v_Message.ShowDialog();
+                v_Message = null;
             }
         }
 
@@ -481,7 +503,14 @@ namespace SpreadFooting.GUI
                 drRowData["LoadCombination"] = m_SFDocumnet.m_FactorArray[i].ComboString;
                 m_SFDocumnet.DTableLdCmb.Rows.Add(drRowData);
             }
-            
+
+            foreach (KeyValuePair<int, Footing.ColumnLoadsStruct> kvPair in m_SFDocumnet.m_LoadsArray)
+            {
+                DataRow m_dataRow = m_SFDocumnet.DTableLdMgr.NewRow();
+                m_dataRow["ID"] = kvPair.Value.LoadId;
+                m_dataRow["LoadManager"] = kvPair.Value.LoadDescription;
+                m_SFDocumnet.DTableLdMgr.Rows.Add(m_dataRow);
+            }
         }
 
         private void Set_Default_Click(object sender, RoutedEventArgs e)
@@ -494,8 +523,19 @@ namespace SpreadFooting.GUI
             if (displayMessage.whichBtnClick() == (int)DMessageButtons.YesBtn)
             {
                 m_SFDocumnet.setDefaulClicked = true;
-                InputDataWriter idw = new InputDataWriter();
-                idw.WriteFile();
+                try
+                {
+                    InputDataWriter idw = new InputDataWriter();
+                    idw.WriteFile();
+                }
+                catch (System.Exception)
+                {
+                    ErrorMessage v_Message = new ErrorMessage("The file could not be saved.");
+                    v_Message.Owner = Application.Current.MainWindow;
+                    v_Message.Title = "Error";
+                    v_Message.ShowDialog();
+                    v_Message = null;
+                }
                 m_SFDocumnet.setDefaulClicked = false;
             }
             
@@ -1964,9 +2004,15 @@ namespace SpreadFooting.GUI
             string sAppPath = System.Windows.Forms.Application.StartupPath;
 
             if (viewFlag == 0)
-                e.Graphics.DrawImage(System.Drawing.Image.FromFile(sAppPath + "\\Geometry_View.bmp"), LargeImage);
+            {
+                using (System.Drawing.Image view = System.Drawing.Image.FromFile(sAppPath + "\\Geometry_View.bmp"))
+                    e.Graphics.DrawImage(view, LargeImage);
+            }
             else if (viewFlag == 1)
-                e.Graphics.DrawImage(System.Drawing.Image.FromFile(sAppPath + "\\Loads_View1.bmp"), LargeImage);
+            {
+                using (System.Drawing.Image view = System.Drawing.Image.FromFile(sAppPath + "\\Loads_View1.bmp"))
+                    e.Graphics.DrawImage(view, LargeImage);
+            }
         }
     }
 }

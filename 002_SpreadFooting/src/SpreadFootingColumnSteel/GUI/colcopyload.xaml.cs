@@ -27,7 +27,14 @@ namespace SpreadFooting.GUI
 		{
 			if ( txtCol_NewLdID.Text.Length != 0)
 			{
-				m_CLoadStruct.LoadId = Convert.ToInt32( txtCol_NewLdID.Text);
+				if ( !Int32.TryParse( txtCol_NewLdID.Text, out m_CLoadStruct.LoadId))
+				{
+					ErrorMessage msg = new ErrorMessage("Load ID must be a whole number, please enter another ID.");
+					msg.Owner = Application.Current.MainWindow;	
+					msg.Title = "Error";
+					msg.ShowDialog();
+					return;
+				}
 			}
 			else
 				return;

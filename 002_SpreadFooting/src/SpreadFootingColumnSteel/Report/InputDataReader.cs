@@ -659,6 +659,7 @@ namespace SpreadFooting
 				{
 					neg = 1;
 					Equation = Equation.Substring( 1);
+					index--;
 				}
 				else if ( string.Compare(sign,"+",true)	==	0)
 				{
@@ -673,8 +674,9 @@ namespace SpreadFooting
 					if ( string.Compare(sign," ",true) == 0)
 					{
 						Equation = Equation.Substring( 1);
+						index--;
 					}
-					sign = Equation.Substring(0,index - 2);
+					sign = Equation.Substring(0,index);
 
 				}	/* Are there spaces in front of number ( e.g. '- 1.2*D') */
 				else
@@ -682,7 +684,7 @@ namespace SpreadFooting
 					sign = Equation.Substring(0,index);
 				}
 
-				if ( string.Compare(sign," ",true) == 0)
+				if ( sign.Trim().Length == 0)
 				sign = "1";
 
 				if ( Equation.Length > ( index +2))	// short equations might not have extra chars

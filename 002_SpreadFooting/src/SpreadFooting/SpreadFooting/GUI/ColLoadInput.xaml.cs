@@ -162,7 +162,16 @@ namespace SpreadFooting.GUI
                 m_VertDead.Focus();
                 return;
             }
-            m_CLoadStruct.LoadId = Convert.ToInt32(m_Id.Text);
+            if (!Int32.TryParse(m_Id.Text, out m_CLoadStruct.LoadId))
+            {
+                ErrorMessage msg = new ErrorMessage("Load ID must be a whole number, please enter another ID.");
+                msg.Owner = Application.Current.MainWindow;
+                msg.Title = "Error";
+                msg.ShowDialog();
+                msg = null;
+                m_Id.Focus();
+                return;
+            }
             m_CLoadStruct.LoadDescription = m_Description.Text.Trim();
             if (IsEdit)
             {
