@@ -4,12 +4,12 @@ namespace SpreadFooting.SFD {
     [Serializable()]
     public struct Unit {
         public readonly string name;
-        public readonly string arr;
+        public readonly string abbr;
         public readonly double conv;
 
-        public Unit(string name, string arr, double conv) {
+        public Unit(string name, string abbr, double conv) {
             this.name = name;
-            this.arr = arr;
+            this.abbr = abbr;
             this.conv = conv;
         }
     };

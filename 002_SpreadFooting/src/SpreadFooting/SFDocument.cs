@@ -176,49 +176,49 @@ namespace SpreadFooting.SFD
         public bool setDefaulClicked;
         public Unit[] Unit { get { return m_unit; } }
         public Data Com { get { return m_com; } }
-        public double Conv0 { get { return (double)m_unit[(int)m_com.units[0]].conv; } }
-        public double Conv1 { get { return (double)m_unit[(int)m_com.units[1]].conv; } }
-        public double Conv2 { get { return (double)m_unit[(int)m_com.units[2]].conv; } }
-        public double Conv3 { get { return (double)m_unit[(int)m_com.units[3]].conv; } }
-        public double Conv4 { get { return (double)m_unit[(int)m_com.units[4]].conv; } }
-        public double Conv5 { get { return (double)m_unit[(int)m_com.units[5]].conv; } }
-        public double Conv6 { get { return (double)m_unit[(int)m_com.units[6]].conv; } }
-        public double Conv7 { get { return (double)m_unit[(int)m_com.units[7]].conv; } }
-        public double Conv8 { get { return (double)m_unit[(int)m_com.units[8]].conv; } }
-        public double Conv9 { get { return (double)m_unit[(int)m_com.units[9]].conv; } }
-        public double Conv10 { get { return (double)m_unit[(int)m_com.units[10]].conv; } }
-        public double Conv11 { get { return (double)m_unit[(int)m_com.units[11]].conv; } }
-        public double Conv12 { get { return (double)m_unit[(int)m_com.units[12]].conv; } }
-        public double Conv13 { get { return (double)m_unit[(int)m_com.units[13]].conv; } }
-        public double Conv14 { get { return (double)m_unit[(int)m_com.units[14]].conv; } }
-        public double Conv15 { get { return (double)m_unit[(int)m_com.units[15]].conv; } }
-        public double Conv16 { get { return (double)m_unit[(int)m_com.units[16]].conv; } }
-        public double Conv17 { get { return (double)m_unit[(int)m_com.units[17]].conv; } }
-        public double Conv18 { get { return (double)m_unit[(int)m_com.units[18]].conv; } }
-        public double Conv19 { get { return (double)m_unit[(int)m_com.units[19]].conv; } }
-        public double Conv20 { get { return (double)m_unit[(int)m_com.units[20]].conv; } }
+        public double Conv0 { get { return m_unit[m_com.units[0]].conv; } }
+        public double Conv1 { get { return m_unit[m_com.units[1]].conv; } }
+        public double Conv2 { get { return m_unit[m_com.units[2]].conv; } }
+        public double Conv3 { get { return m_unit[m_com.units[3]].conv; } }
+        public double Conv4 { get { return m_unit[m_com.units[4]].conv; } }
+        public double Conv5 { get { return m_unit[m_com.units[5]].conv; } }
+        public double Conv6 { get { return m_unit[m_com.units[6]].conv; } }
+        public double Conv7 { get { return m_unit[m_com.units[7]].conv; } }
+        public double Conv8 { get { return m_unit[m_com.units[8]].conv; } }
+        public double Conv9 { get { return m_unit[m_com.units[9]].conv; } }
+        public double Conv10 { get { return m_unit[m_com.units[10]].conv; } }
+        public double Conv11 { get { return m_unit[m_com.units[11]].conv; } }
+        public double Conv12 { get { return m_unit[m_com.units[12]].conv; } }
+        public double Conv13 { get { return m_unit[m_com.units[13]].conv; } }
+        public double Conv14 { get { return m_unit[m_com.units[14]].conv; } }
+        public double Conv15 { get { return m_unit[m_com.units[15]].conv; } }
+        public double Conv16 { get { return m_unit[m_com.units[16]].conv; } }
+        public double Conv17 { get { return m_unit[m_com.units[17]].conv; } }
+        public double Conv18 { get { return m_unit[m_com.units[18]].conv; } }
+        public double Conv19 { get { return m_unit[m_com.units[19]].conv; } }
+        public double Conv20 { get { return m_unit[m_com.units[20]].conv; } }
 
-        public string ABBR0 { get { return m_unit[(int)m_com.units[0]].arr; } }
-        public string ABBR1 { get { return m_unit[(int)m_com.units[1]].arr; } }
-        public string ABBR2 { get { return m_unit[(int)m_com.units[2]].arr; } }
-        public string ABBR3 { get { return m_unit[(int)m_com.units[3]].arr; } }
-        public string ABBR4 { get { return m_unit[(int)m_com.units[4]].arr; } }
-        public string ABBR5 { get { return m_unit[(int)m_com.units[5]].arr; } }
-        public string ABBR6 { get { return m_unit[(int)m_com.units[6]].arr; } }
-        public string ABBR7 { get { return m_unit[(int)m_com.units[7]].arr; } }
-        public string ABBR8 { get { return m_unit[(int)m_com.units[8]].arr; } }
-        public string ABBR9 { get { return m_unit[(int)m_com.units[9]].arr; } }
-        public string ABBR10 { get { return m_unit[(int)m_com.units[10]].arr; } }
-        public string ABBR11 { get { return m_unit[(int)m_com.units[11]].arr; } }
-        public string ABBR12 { get { return m_unit[(int)m_com.units[12]].arr; } }
-        public string ABBR13 { get { return m_unit[(int)m_com.units[13]].arr; } }
-        public string ABBR14 { get { return m_unit[(int)m_com.units[14]].arr; } }
-        public string ABBR15 { get { return m_unit[(int)m_com.units[15]].arr; } }
-        public string ABBR16 { get { return m_unit[(int)m_com.units[16]].arr; } }
-        public string ABBR17 { get { return m_unit[(int)m_com.units[17]].arr; } }
-        public string ABBR18 { get { return m_unit[(int)m_com.units[18]].arr; } }
-        public string ABBR19 { get { return m_unit[(int)m_com.units[19]].arr; } }
-        public string ABBR20 { get { return m_unit[(int)m_com.units[20]].arr; } }
+        public string ABBR0 { get { return m_unit[m_com.units[0]].abbr; } }
+        public string ABBR1 { get { return m_unit[m_com.units[1]].abbr; } }
+        public string ABBR2 { get { return m_unit[m_com.units[2]].abbr; } }
+        public string ABBR3 { get { return m_unit[m_com.units[3]].abbr; } }
+        public string ABBR4 { get { return m_unit[m_com.units[4]].abbr; } }
+        public string ABBR5 { get { return m_unit[m_com.units[5]].abbr; } }
+        public string ABBR6 { get { return m_unit[m_com.units[6]].abbr; } }
+        public string ABBR7 { get { return m_unit[m_com.units[7]].abbr; } }
+        public string ABBR8 { get { return m_unit[m_com.units[8]].abbr; } }
+        public string ABBR9 { get { return m_unit[m_com.units[9]].abbr; } }
+        public string ABBR10 { get { return m_unit[m_com.units[10]].abbr; } }
+        public string ABBR11 { get { return m_unit[m_com.units[11]].abbr; } }
+        public string ABBR12 { get { return m_unit[m_com.units[12]].abbr; } }
+        public string ABBR13 { get { return m_unit[m_com.units[13]].abbr; } }
+        public string ABBR14 { get { return m_unit[m_com.units[14]].abbr; } }
+        public string ABBR15 { get { return m_unit[m_com.units[15]].abbr; } }
+        public string ABBR16 { get { return m_unit[m_com.units[16]].abbr; } }
+        public string ABBR17 { get { return m_unit[m_com.units[17]].abbr; } }
+        public string ABBR18 { get { return m_unit[m_com.units[18]].abbr; } }
+        public string ABBR19 { get { return m_unit[m_com.units[19]].abbr; } }
+        public string ABBR20 { get { return m_unit[m_com.units[20]].abbr; } }
        
         #endregion
 
@@ -295,10 +295,7 @@ namespace SpreadFooting.SFD
         /// <param name="b">Double passed by value</param>
         public static void absmax(ref double a, double b)
         {
-            double doubleTemp1 = (double)Math.Abs(a);
-            double doubleTemp2 = (double)Math.Abs(b );
-
-            if (doubleTemp2 > doubleTemp1) a = b; 
+            if (Math.Abs(b) > Math.Abs(a)) a = b;
         }
 
         //SetFilepath
@@ -308,12 +305,8 @@ namespace SpreadFooting.SFD
         /// <param name="Path">Complete path of the file</param>
         public void SetFilepath(string Path)
         {
-            string Temp = new string('\0',256);
-            int i = 0;
-          
-            i = Path.LastIndexOf("\\");
-            Temp = Path.Substring(0, (int)i); // Getting the path
-            m_SFDocumnet.m_ProjectFilePath  = string.Copy(Temp); // a project Path
+            int i = Path.LastIndexOf("\\");
+            m_SFDocumnet.m_ProjectFilePath = Path.Substring(0, i); // a project Path
         }
 
         //SetFilename
@@ -323,13 +316,9 @@ namespace SpreadFooting.SFD
         /// <param name="Path">Complete path of the file</param>
         public void SetFilename(string Path)
         {
-            string Temp = new string('\0', 256);
-            int i = 0, j = 0;
-
-            i = Path.LastIndexOf("\\");
-            j = Path.LastIndexOf(".");
-            Temp = Path.Substring(i + 1, j - i - 1); // Getting the name
-            m_SFDocumnet.m_ProjectFileName = string.Copy(Temp); // a project name
+            int i = Path.LastIndexOf("\\");
+            int j = Path.LastIndexOf(".");
+            m_SFDocumnet.m_ProjectFileName = Path.Substring(i + 1, j - i - 1); // a project name
         }
         
         //GetUnitAbbLength

@@ -19,7 +19,7 @@ namespace SpreadFooting.GUI
         private UnitsStruct Struct;
         public string[] length;
         public string[] force;
-        public string[] rotator;
+        public string[] angle;
         #endregion
         #region --- construction ---
         public SpreadFootingUnits()
@@ -40,9 +40,9 @@ namespace SpreadFooting.GUI
             force[5] = "kN";
             force[6] = "MT";
 
-            rotator = new string[2];
-            rotator[0] = "Rad";
-            rotator[1] = "Deg";
+            angle = new string[2];
+            angle[0] = "Rad";
+            angle[1] = "Deg";
 
             InitializeComponent();
 
@@ -55,7 +55,7 @@ namespace SpreadFooting.GUI
             cmb_StressLength.ItemsSource = length;
             cmb_StressForce.ItemsSource = force;
             cmb_ThicknessLength.ItemsSource = length;
-            cmb_PhiAngle.ItemsSource = rotator;
+            cmb_PhiAngle.ItemsSource = angle;
 
             m_SFDocumnet = SFDocument.Instance;
             Struct = new UnitsStruct();
@@ -113,7 +113,7 @@ namespace SpreadFooting.GUI
             {
                 for (i = 0; i <= 21; i++)
                 {
-                    if (m_SFDocumnet.Unit[i].arr.Trim() == str.Trim())
+                    if (m_SFDocumnet.Unit[i].abbr.Trim() == str.Trim())
                     {
                         iRes = i;
                         break;
