@@ -26,11 +26,10 @@ namespace SpreadFooting
         #region Methods
         public bool ReadFile()
 		{
-			string	buffer = new string( '\0', 256 );
-			string  savebuffer = new string( '\0', 256 );
+			string	buffer;
 			string jobBuf;
 			int		readflag = -1;
-			savebuffer = string.Format("{0}.sfd", m_SFDocument.m_ProjectFilePath + "\\" + m_SFDocument.m_ProjectFileName);
+			string savebuffer = string.Format("{0}.sfd", m_SFDocument.m_ProjectFilePath + "\\" + m_SFDocument.m_ProjectFileName);
 			if ( string.Compare(m_SFDocument.m_ProjectFileName,"Default", true)	==	0)
 			{
 				if (!File.Exists(savebuffer ) )
@@ -58,33 +57,33 @@ namespace SpreadFooting
 					
 					if ( string.Compare(buffer,InputDataHeader.InputHeaders[0], true)	==	0)
 					{
-						readflag = 1;
+						readflag = Global.UNITS_GROUP;
 						
 						
 					}	// end if " *UNITSI " == buffer
 					else if ( string.Compare(buffer,InputDataHeader.InputHeaders[1], true)	==	0)
 					{
-						readflag = 2;
+						readflag = Global.FOOTING_DATA_GROUP;
 					}	// end if
 					else if ( string.Compare(buffer,InputDataHeader.InputHeaders[2], true)	==	0)
 					{
-						readflag = 3;
+						readflag = Global.DESIGN_CRITERIA_GROUP;
 					}	// end if
 					else if ( string.Compare(buffer,InputDataHeader.InputHeaders[3], true)	==	0)
 					{
-						readflag = 7;
+						readflag = Global.COMBINATIONS_GROUP;
 					}	// end if
 					else if ( string.Compare(buffer,InputDataHeader.InputHeaders[4], true)	==	0)
 					{
-						readflag = 4;
+						readflag = Global.LOADS_GROUP;
 					}	// end if
 					else if ( string.Compare(buffer,InputDataHeader.InputHeaders[5], true)	==	0)
 					{
-						readflag = 5;
+						readflag = Global.SURLOADS_GROUP;
 					}	// end if
 					else if ( string.Compare(buffer,InputDataHeader.InputHeaders[6], true)	==	0)
 					{
-						readflag = 6;
+						readflag = Global.JOB_INFO_GROUP;
 					}
 					else
 					{	// not a header
@@ -99,7 +98,7 @@ namespace SpreadFooting
 
 					switch( readflag)
 					{
-						case 1: // "*UnitsI "
+						case Global.UNITS_GROUP: // "*UnitsI "
 							
 							if ( string.Compare( buffer, InputDataHeader.InputUnits[0], true) == 0 )
 							{// LoadsLength
@@ -171,7 +170,7 @@ namespace SpreadFooting
 							}
 						break;
 
-						case 2: //	footing parameters	
+						case Global.FOOTING_DATA_GROUP: //	footing parameters	
 							if ( string.Compare( buffer, InputDataHeader.InputFtg[0], true) == 0 )
 							{	// column dims x
 								m_SFDocument.m_FDataStruct.ColDimsX = Convert.ToDouble( jobBuf);
@@ -262,7 +261,7 @@ namespace SpreadFooting
 								continue;
 							}
 						break;
-						case 3:	
+						case Global.DESIGN_CRITERIA_GROUP:	
 							if ( string.Compare( buffer, InputDataHeader.InputDsgn[0], true) == 0 )
 							{	// steel fy
 								m_SFDocument.m_MPropStruct.SteelFy = Convert.ToDouble( jobBuf);
@@ -401,7 +400,7 @@ namespace SpreadFooting
 								continue;
 							}
 						break;
-						case 7:	//combos
+						case Global.COMBINATIONS_GROUP:	//combos
 							if ( string.Compare( buffer, InputDataHeader.InputCombos[0], true) == 0 )
 							{	// Combo
 								FactorStruct = new LoadFactorStruct();
@@ -411,7 +410,7 @@ namespace SpreadFooting
 								continue;
 							}
 							break;
-						case 4:	// Load Data
+						case Global.LOADS_GROUP:	// Load Data
 							if ( string.Compare( buffer, InputDataHeader.InputLoads[0], true) == 0)
 							{	// LoadDescription
 								LoadStruct = new ColumnLoadsStruct();
@@ -528,7 +527,7 @@ namespace SpreadFooting
 								continue;
 							}
 						break;
-						case 5:
+						case Global.SURLOADS_GROUP:
 							if ( string.Compare( buffer, InputDataHeader.InputSurLoads[0], true) == 0)
 							{	// SLoadsPresent
 								m_SFDocument.m_SLoadsStruct.SLoadsPresent = Convert.ToInt16( jobBuf);
@@ -560,24 +559,21 @@ namespace SpreadFooting
 							}
 						break;
 
-						case 6:
+						case Global.JOB_INFO_GROUP:
 							if ( string.Compare( buffer, InputDataHeader.ProjectInfo[0], true) == 0)
 							{	// Job
-								m_SFDocument.m_JobStruct.Job = new string(' ', jobBuf.Length);
 								m_SFDocument.m_JobStruct.Job = jobBuf.Trim();
 								continue;
 							}
 							
 							if ( string.Compare( buffer, InputDataHeader.ProjectInfo[1], true) == 0 || string.Compare(buffer, InputDataHeader.ProjectInfo[6], true ) == 0)
 							{	// FootingID
-								m_SFDocument.m_JobStruct.FootingID = new string(' ', jobBuf.Length);
 								m_SFDocument.m_JobStruct.FootingID = jobBuf.Trim();
 								continue;
 							}
 							
 							if ( string.Compare( buffer, InputDataHeader.ProjectInfo[2], true) == 0)
 							{	// DesignedBy
-								m_SFDocument.m_JobStruct.DesignedBy = new string(' ', jobBuf.Length);
 								m_SFDocument.m_JobStruct.DesignedBy = jobBuf.Trim();
 								continue;
 							}
@@ -610,10 +606,7 @@ namespace SpreadFooting
 			if ( buffer.Length == 0 || buffer[0]	==	'#' )	// empty or comment line
 				return null;
 
-			string	del = buffer;
-			char[] delmiter = new char[1];
-			delmiter[0] = '=';
-			string[] temp = del.Split(delmiter);
+			string[] temp = buffer.Split('=');
 			if ( temp.Length < 2 )	// no '=' on this line
 				return null;
 			

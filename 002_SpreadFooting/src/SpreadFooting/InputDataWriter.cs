@@ -25,7 +25,7 @@ namespace SpreadFooting
 
     public bool WriteFile()
     {
-        string strFileName = new string('\0', 256);
+        string strFileName;
         if (m_SFDocument.setDefaulClicked)
             strFileName = String.Format("{0}.sfd", System.Windows.Forms.Application.StartupPath + "\\Default");
         else
