@@ -101,8 +101,8 @@ namespace SpreadFooting
           SFDocument m_SFDocument = SFDocument.Instance;
           SFDocument.SetInstance = m_SFDocument;
           if (SFDocument.WndHostLoaded) {
-            SFDocument.refMianPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth-100);
-            SFDocument.refMianPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);         
+            SFDocument.refMainPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth-100);
+            SFDocument.refMainPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);         
           }
         }
         

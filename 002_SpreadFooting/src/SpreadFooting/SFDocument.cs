@@ -146,7 +146,7 @@ namespace SpreadFooting.SFD
 
         // For WndHostControl
         public static bool WndHostLoaded = false;
-        public static System.Windows.Forms.Panel refMianPanel = null;
+        public static System.Windows.Forms.Panel refMainPanel = null;
         public static double PanelWidth = 0.0;
 
         #endregion

@@ -46,10 +46,10 @@ namespace SpreadFooting.GUI
                 SFDocument.SetInstance = m_SFDocumnet;
                 DrawingPanel = this.FindName("Graphicspanel") as System.Windows.Forms.Panel;
                 printDoc = new System.Drawing.Printing.PrintDocument();
-                SFDocument.refMianPanel = DrawingPanel;
+                SFDocument.refMainPanel = DrawingPanel;
 
-                SFDocument.refMianPanel.Height = 200;
-                SFDocument.refMianPanel.Width = 200;
+                SFDocument.refMainPanel.Height = 200;
+                SFDocument.refMainPanel.Width = 200;
 
             }
             catch (System.Exception ex)
@@ -1551,8 +1551,8 @@ namespace SpreadFooting.GUI
         {
             viewFlag = 0;
             SFDocument.PanelWidth = this.tiGeo.ActualWidth;
-            SFDocument.refMianPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
-            SFDocument.refMianPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);
+            SFDocument.refMainPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
+            SFDocument.refMainPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);
 
             if (ModifiedThickness == true)
             {
@@ -1574,15 +1574,15 @@ namespace SpreadFooting.GUI
 
             }
 
-            SFDocument.refMianPanel.Refresh();
+            SFDocument.refMainPanel.Refresh();
         }
 
         private void tiFile_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             viewFlag = 0;
             SFDocument.PanelWidth = this.tiFile.ActualWidth;
-            SFDocument.refMianPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
-            SFDocument.refMianPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);
+            SFDocument.refMainPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
+            SFDocument.refMainPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);
 
             if (ModifiedThickness == true)
             {
@@ -1604,7 +1604,7 @@ namespace SpreadFooting.GUI
 
             }
             
-            SFDocument.refMianPanel.Refresh();
+            SFDocument.refMainPanel.Refresh();
         }
 
         private void Load_TabItem_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -1632,16 +1632,16 @@ namespace SpreadFooting.GUI
             }
 
             SFDocument.PanelWidth = this.tiLoad.ActualWidth;
-            SFDocument.refMianPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
-            SFDocument.refMianPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 300);
-            SFDocument.refMianPanel.Refresh();
+            SFDocument.refMainPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
+            SFDocument.refMainPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 300);
+            SFDocument.refMainPanel.Refresh();
         }
 
         private void Des_TabItem_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             SFDocument.PanelWidth = this.tiDes.ActualWidth;
-            SFDocument.refMianPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
-            SFDocument.refMianPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);
+            SFDocument.refMainPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - SFDocument.PanelWidth - 200);
+            SFDocument.refMainPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);
 
             if (ModifiedThickness == true)
             {
@@ -1660,7 +1660,7 @@ namespace SpreadFooting.GUI
                     m_MinThick.Focus();                    
                 }
                 else
-                    SFDocument.refMianPanel.Refresh();
+                    SFDocument.refMainPanel.Refresh();
             }
         }
 
@@ -1978,14 +1978,14 @@ namespace SpreadFooting.GUI
             DrawingPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - 200);
 
             m_SFDocumnet = SFDocument.Instance;
-            SFDocument.refMianPanel = DrawingPanel;
+            SFDocument.refMainPanel = DrawingPanel;
             SFDocument.WndHostLoaded = true;
         }
 
         private void Graphicspanel_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            int mainDockHeight = Convert.ToInt32(SFDocument.refMianPanel.Height);
-            int mainDockWidth = Convert.ToInt32(SFDocument.refMianPanel.Width);
+            int mainDockHeight = Convert.ToInt32(SFDocument.refMainPanel.Height);
+            int mainDockWidth = Convert.ToInt32(SFDocument.refMainPanel.Width);
             System.Drawing.Rectangle LargeImage = new System.Drawing.Rectangle();
 
             if (mainDockHeight > mainDockWidth)
