@@ -936,35 +936,35 @@ namespace SpreadFooting.GUI
             double v_FunitCnvt = 0.0;
             if ((this.m_SFDocumnet.m_FDataStruct.MinThick * this.m_SFDocumnet.Conv8) >= 6.0)
             {
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.BotSteelOffsetX;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.BotSteelOffsetX;
                 this.m_BottomX.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.BotSteelOffsetZ;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.BotSteelOffsetZ;
                 this.m_BottomZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.FlexuralSoil;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.FlexuralSoil;
                 this.m_AllowF.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.VerticalSoil;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.VerticalSoil;
                 this.m_AllowV.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.MinThick;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.MinThick;
                 this.m_MinThick.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.BasePlateDimX;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.BasePlateDimX;
                 this.m_BaseX.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.BasePlateDimZ;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.BasePlateDimZ;
                 this.m_BaseZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.ColDimsX;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.ColDimsX;
                 this.m_ColDimX.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.ColDimsZ;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.ColDimsZ;
                 this.m_ColDimZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.ColumnOffsetX;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.ColumnOffsetX;
                 this.m_ColOffX.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.ColumnOffsetZ;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.ColumnOffsetZ;
                 this.m_ColOffZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.FootingDimX;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.FootingDimX;
                 this.m_FootingX.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.FootingDimZ;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.FootingDimZ;
                 this.m_FootingZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.TopSteelOffsetX;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.TopSteelOffsetX;
                 this.m_TopX.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-                v_FunitCnvt = (double)this.m_SFDocumnet.m_FDataStruct.TopSteelOffsetZ;
+                v_FunitCnvt = this.m_SFDocumnet.m_FDataStruct.TopSteelOffsetZ;
                 this.m_TopZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
                 this.m_AllowPressureUnits.Content = (string.Format("{0} / {1}^2", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.LoadsForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.LoadsLength)));
                 this.m_BasePlateUnits.Content = (string.Format("{0}", this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.ThicknessLength)));
@@ -1001,15 +1001,15 @@ namespace SpreadFooting.GUI
                 this.m_MinThickUnits.Content = (string.Format("{0}", this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.ThicknessLength)));
                 this.m_TopSteelUnits.Content = (string.Format("{0}", this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.ThicknessLength)));
             }
-            v_FunitCnvt = (double)this.m_SFDocumnet.m_SoilPStruct.SoilFriction;
+            v_FunitCnvt = this.m_SFDocumnet.m_SoilPStruct.SoilFriction;
             this.m_SoilFriction.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)this.m_SFDocumnet.m_SoilPStruct.SoilDensity;
+            v_FunitCnvt = this.m_SFDocumnet.m_SoilPStruct.SoilDensity;
             this.m_SoilDensity.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)this.m_SFDocumnet.m_SoilPStruct.SoilCohesion;
+            v_FunitCnvt = this.m_SFDocumnet.m_SoilPStruct.SoilCohesion;
             this.m_SoilCohesion.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)this.m_SFDocumnet.m_SoilPStruct.PhiAngle;
+            v_FunitCnvt = this.m_SFDocumnet.m_SoilPStruct.PhiAngle;
             this.m_PhiAngle.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)this.m_SFDocumnet.m_SoilPStruct.FootingDepth;
+            v_FunitCnvt = this.m_SFDocumnet.m_SoilPStruct.FootingDepth;
             this.m_FootingDepth.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
             this.m_CohesionUnits.Content = (string.Format("{0} / {1}^2", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.DensityForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.DensityLength)));
             this.m_DensityUnits.Content = (string.Format("{0} / {1}^3", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.DensityForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.DensityLength)));
@@ -1248,13 +1248,13 @@ namespace SpreadFooting.GUI
         {
             double v_FunitCnvt = 0.0;
 
-            v_FunitCnvt = (double)m_SFDocumnet.m_SLoadsStruct.Quad3;
+            v_FunitCnvt = m_SFDocumnet.m_SLoadsStruct.Quad3;
             this.m_NegXNegZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_SLoadsStruct.Quad4;
+            v_FunitCnvt = m_SFDocumnet.m_SLoadsStruct.Quad4;
             this.m_NegXPosZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_SLoadsStruct.Quad2;
+            v_FunitCnvt = m_SFDocumnet.m_SLoadsStruct.Quad2;
             this.m_PosXNegZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_SLoadsStruct.Quad1;
+            v_FunitCnvt = m_SFDocumnet.m_SLoadsStruct.Quad1;
             this.m_PosXPosZ.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
             string v_StringFormat = string.Format("{0} / {1}^2", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.LoadsForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.LoadsLength));
             SurChLoads.Header = "Surcharge Loads:  " + v_StringFormat;
@@ -1264,24 +1264,24 @@ namespace SpreadFooting.GUI
         {
             double v_FunitCnvt = 0.0;
 
-            v_FunitCnvt = (double)m_SFDocumnet.m_MPropStruct.ColumnFc;
+            v_FunitCnvt = m_SFDocumnet.m_MPropStruct.ColumnFc;
             this.m_Column.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_MPropStruct.Density;
+            v_FunitCnvt = m_SFDocumnet.m_MPropStruct.Density;
             this.m_ConcreteDensity.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_MPropStruct.ConcreteFc;
+            v_FunitCnvt = m_SFDocumnet.m_MPropStruct.ConcreteFc;
             this.m_ConcreteStrength.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_MPropStruct.SteelFy;
+            v_FunitCnvt = m_SFDocumnet.m_MPropStruct.SteelFy;
             this.m_SteelYield.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
             this.m_ColumnUnits.Content = (string.Format("{0} / {1}^2", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.YieldStressForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.YieldStressLength)));
             this.m_ConcreteDensityUnits.Content = (string.Format("{0} / {1}^3", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.DensityForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.DensityLength)));
             this.m_ConcreteStrengthUnits.Content = (string.Format("{0} / {1}^2", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.YieldStressForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.YieldStressLength)));
             this.m_SteelUnits.Content = (string.Format("{0} / {1}^2", this.m_SFDocumnet.GetUnitAbbreviationForce(this.m_SFDocumnet.m_UnitStruct.YieldStressForce), this.m_SFDocumnet.GetUnitAbbreviationLength(this.m_SFDocumnet.m_UnitStruct.YieldStressLength)));
 
-            v_FunitCnvt = (double)m_SFDocumnet.m_DesignStruct.FOSUplift;
+            v_FunitCnvt = m_SFDocumnet.m_DesignStruct.FOSUplift;
             this.m_SFUplift.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_DesignStruct.FOSOverturning;
+            v_FunitCnvt = m_SFDocumnet.m_DesignStruct.FOSOverturning;
             this.m_SFOverturn.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
-            v_FunitCnvt = (double)m_SFDocumnet.m_DesignStruct.FOSSliding;
+            v_FunitCnvt = m_SFDocumnet.m_DesignStruct.FOSSliding;
             this.m_SFSliding.Text = (v_FunitCnvt == 0.0 ? 0.0.ToString() : SpreadFooting.SFD.Validations.DisplayFormatDoubleValue(v_FunitCnvt));
         }
 
@@ -1318,21 +1318,21 @@ namespace SpreadFooting.GUI
             sfsolution.SetUnits(Units);
 
             dimensions dim = new dimensions();
-            dim.colx = (double)doc.m_FDataStruct.ColDimsX;
-            dim.colz = (double)doc.m_FDataStruct.ColDimsZ;
-            dim.colofx = (double)doc.m_FDataStruct.ColumnOffsetX;
-            dim.colofz = (double)doc.m_FDataStruct.ColumnOffsetZ;
-            dim.bofstlx = (double)doc.m_FDataStruct.BotSteelOffsetX;
-            dim.bofstlz = (double)doc.m_FDataStruct.BotSteelOffsetZ;
-            dim.tofstlx = (double)doc.m_FDataStruct.TopSteelOffsetX;
-            dim.tofstlz = (double)doc.m_FDataStruct.TopSteelOffsetZ;
-            dim.ftgx = (double)doc.m_FDataStruct.FootingDimX;
-            dim.ftgz = (double)doc.m_FDataStruct.FootingDimZ;
-            dim.basx = (double)doc.m_FDataStruct.BasePlateDimX;
-            dim.basz = (double)doc.m_FDataStruct.BasePlateDimZ;
-            dim.sba = (double)doc.m_FDataStruct.VerticalSoil;
-            dim.sbm = (double)doc.m_FDataStruct.FlexuralSoil;
-            dim.mindpth = (double)doc.m_FDataStruct.MinThick;
+            dim.colx = doc.m_FDataStruct.ColDimsX;
+            dim.colz = doc.m_FDataStruct.ColDimsZ;
+            dim.colofx = doc.m_FDataStruct.ColumnOffsetX;
+            dim.colofz = doc.m_FDataStruct.ColumnOffsetZ;
+            dim.bofstlx = doc.m_FDataStruct.BotSteelOffsetX;
+            dim.bofstlz = doc.m_FDataStruct.BotSteelOffsetZ;
+            dim.tofstlx = doc.m_FDataStruct.TopSteelOffsetX;
+            dim.tofstlz = doc.m_FDataStruct.TopSteelOffsetZ;
+            dim.ftgx = doc.m_FDataStruct.FootingDimX;
+            dim.ftgz = doc.m_FDataStruct.FootingDimZ;
+            dim.basx = doc.m_FDataStruct.BasePlateDimX;
+            dim.basz = doc.m_FDataStruct.BasePlateDimZ;
+            dim.sba = doc.m_FDataStruct.VerticalSoil;
+            dim.sbm = doc.m_FDataStruct.FlexuralSoil;
+            dim.mindpth = doc.m_FDataStruct.MinThick;
             sfsolution.SetFootingData(dim);
 
             defaults def = new defaults();
@@ -1342,17 +1342,17 @@ namespace SpreadFooting.GUI
             def.wt_den = doc.m_MPropStruct.Density;
             def.colfc = doc.m_MPropStruct.ColumnFc;
 
-            def.xmin = (double)doc.m_MaxMinStruct.MinDimX;
-            def.zmin = (double)doc.m_MaxMinStruct.MinDimZ;
-            def.xmax = (double)doc.m_MaxMinStruct.MaxDimX;
-            def.zmax = (double)doc.m_MaxMinStruct.MaxDimZ;
-            def.minratx = (double)doc.m_MaxMinStruct.MinRatioX;
-            def.minratz = (double)doc.m_MaxMinStruct.MinRatioZ;
-            def.maxratx = (double)doc.m_MaxMinStruct.MaxRatioX;
-            def.maxratz = (double)doc.m_MaxMinStruct.MaxRatioZ;
+            def.xmin = doc.m_MaxMinStruct.MinDimX;
+            def.zmin = doc.m_MaxMinStruct.MinDimZ;
+            def.xmax = doc.m_MaxMinStruct.MaxDimX;
+            def.zmax = doc.m_MaxMinStruct.MaxDimZ;
+            def.minratx = doc.m_MaxMinStruct.MinRatioX;
+            def.minratz = doc.m_MaxMinStruct.MinRatioZ;
+            def.maxratx = doc.m_MaxMinStruct.MaxRatioX;
+            def.maxratz = doc.m_MaxMinStruct.MaxRatioZ;
 
-            def.lenginc = (double)doc.m_DesignIncrementStruct.IncrementL;
-            def.depthinc = (double)doc.m_DesignIncrementStruct.IncrementT;
+            def.lenginc = doc.m_DesignIncrementStruct.IncrementL;
+            def.depthinc = doc.m_DesignIncrementStruct.IncrementT;
             def.ldkey = doc.m_DesignIncrementStruct.IncrementK;
             def.uplftfos = doc.m_DesignStruct.FOSUplift;
             def.overfos = doc.m_DesignStruct.FOSOverturning;
