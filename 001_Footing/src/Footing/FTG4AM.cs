@@ -74,9 +74,9 @@ namespace Footing
                 /* if any of the coordinates are off the footing, set them equal to the corresponding footing     */
                 /* coordinate. That is, make the column be represented by the area of footing it is sitting  */
                 /* upon.                                            */
-                xcor1j = Math.Max(xcor1j, (double)0);
+                xcor1j = Math.Max(xcor1j, 0.0);
                 xcor2j = Math.Min(xcor2j, m_ferunData.dim.ftgx);
-                zcor1j = Math.Max(zcor1j, (double)0);
+                zcor1j = Math.Max(zcor1j, 0.0);
                 zcor2j = Math.Min(zcor2j, m_ferunData.dim.ftgz);
 
                 /* calculate the distance from the left and back edge of the footing to the center of the column */
@@ -184,8 +184,8 @@ namespace Footing
                                     /* line of action only off in the x direction */
                                     if (depldx >= 0)
                                     {
-                                        X = ((double)3) * (m_ferunData.dim.ftgx / 2 - depldx);
-                                        Fn9 = m_ferunData.u1 / m_ferunData.ftgarea * ((double)4 / ((double)3 - ((double)6) * depldx / m_ferunData.dim.ftgx));
+                                        X = 3.0 * (m_ferunData.dim.ftgx / 2 - depldx);
+                                        Fn9 = m_ferunData.u1 / m_ferunData.ftgarea * (4.0 / (3.0 - 6.0 * depldx / m_ferunData.dim.ftgx));
                                         press_xmax_z2 = press_xmax_z1 = q2 = Fn9;
                                         press_z0_x2 = press_zmax_x2 = press_z0_x1 = press_zmax_x1 = R3 = q1 = 0;
 
@@ -222,8 +222,8 @@ namespace Footing
                                     }
                                     else
                                     {
-                                        X = ((double)3) * (m_ferunData.dim.ftgx / 2 + depldx);
-                                        R3 = m_ferunData.u1 / m_ferunData.ftgarea * ((double)4 / ((double)3 + ((double)6) * depldx / m_ferunData.dim.ftgx));
+                                        X = 3.0 * (m_ferunData.dim.ftgx / 2 + depldx);
+                                        R3 = m_ferunData.u1 / m_ferunData.ftgarea * (4.0 / (3.0 + 6.0 * depldx / m_ferunData.dim.ftgx));
                                         press_x0_z2 = press_x0_z1 = q1 = R3;
                                         press_z0_x2 = press_zmax_x2 = press_z0_x1 = press_zmax_x1 = q2 = Fn9 = 0;
 
@@ -263,8 +263,8 @@ namespace Footing
                                     /* line of action off in the z direction */
                                     if (depldz >= 0)
                                     {
-                                        X = ((double)3) * (m_ferunData.dim.ftgz / 2 - depldz);
-                                        R3 = m_ferunData.u1 / m_ferunData.ftgarea * ((double)4 / ((double)3 - ((double)6) * depldz / m_ferunData.dim.ftgz));
+                                        X = 3.0 * (m_ferunData.dim.ftgz / 2 - depldz);
+                                        R3 = m_ferunData.u1 / m_ferunData.ftgarea * (4.0 / (3.0 - 6.0 * depldz / m_ferunData.dim.ftgz));
                                         press_zmax_x2 = press_zmax_x1 = Fn9 = R3;
                                         press_x0_z2 = press_x0_z1 = press_xmax_z2 = press_xmax_z1 = q2 = q1 = 0;
 
@@ -301,8 +301,8 @@ namespace Footing
                                     }
                                     else
                                     {
-                                        X = ((double)3) * (m_ferunData.dim.ftgz / 2 + depldz);
-                                        q1 = m_ferunData.u1 / m_ferunData.ftgarea * ((double)4 / ((double)3 + ((double)6) * depldz / m_ferunData.dim.ftgz));
+                                        X = 3.0 * (m_ferunData.dim.ftgz / 2 + depldz);
+                                        q1 = m_ferunData.u1 / m_ferunData.ftgarea * (4.0 / (3.0 + 6.0 * depldz / m_ferunData.dim.ftgz));
                                         press_z0_x2 = press_z0_x1 = q2 = q1;
                                         press_x0_z2 = press_x0_z1 = press_xmax_z2 = press_xmax_z1 = Fn9 = R3 = 0;
 
