@@ -222,7 +222,7 @@ namespace Footing
 
         private String StripNextFactor(String Equation, String Abbrev)
         {            
-            String M_Sign = "", Factor =""; int l = 0; int rc = 0;
+            String M_Sign = "", Factor =""; int neg = 0; int rc = 0;
             FactorValue = 0;
             rc = Equation.IndexOf(Abbrev);
             if (rc < 0)
@@ -232,18 +232,18 @@ namespace Footing
                 M_Sign = Equation.Substring(0, 1);
                 if (string.Compare(M_Sign, "-", true) == 0)
                 {
-                    l = 1;
+                    neg = 1;
                     Equation = Equation.Substring(1);
                     rc--;
                 }
                 else if (string.Compare(M_Sign, "+", true) == 0)
                 {
-                    l = 0;
+                    neg = 0;
                     Equation = Equation.Substring(1);
                     rc--;
                 }
 
-                if (l == 1)
+                if (neg == 1)
                 {
                     M_Sign = Equation.Substring(0, 1);
                     if (string.Compare(M_Sign, " ", true) == 0)
@@ -265,7 +265,7 @@ namespace Footing
                 {
                     Equation = Equation.Substring(rc + 2);
                 }
-                if (l == 1)
+                if (neg == 1)
                 {
                     FactorValue = -Convert.ToDouble(Factor);
                 }
@@ -378,9 +378,9 @@ namespace Footing
                     if (!line.Contains("*"))
                     {
                         String[] words = line.Split(',');
-                        m_ferunData.bars.desig[(int)m_ferunData.bars.s9] = words[0];
-                        m_ferunData.bars.dia[(int)m_ferunData.bars.s9] = Convert.ToDouble(words[1]);
-                        m_ferunData.bars.xarea[(int)m_ferunData.bars.s9] = Convert.ToDouble(words[2]);
+                        m_ferunData.bars.desig[m_ferunData.bars.s9] = words[0];
+                        m_ferunData.bars.dia[m_ferunData.bars.s9] = Convert.ToDouble(words[1]);
+                        m_ferunData.bars.xarea[m_ferunData.bars.s9] = Convert.ToDouble(words[2]);
                         m_ferunData.bars.s9++;
                     }
                 }
@@ -391,7 +391,7 @@ namespace Footing
                 fs1.Close();
             }
                                
-            return (Int32)1;
+            return 1;
         }
 
 
@@ -412,7 +412,7 @@ namespace Footing
             m_ferunData.max_press = 0;
             m_ferunData.cflag = 0;
             int rc = 0;
-            int baseegrade = 0;
+            int col = 0;
             int num_ft = 0;
             String bar_path = ProgramPath + "\\" + "bars.dat";
 
@@ -565,9 +565,9 @@ namespace Footing
             //otherwise you will have a 2nd RTF with no content (keep in mind that the designer has the option of printing this as RTF and inserting into a report)
             //therefore we just close the output file and prinit = 0 in FTG5M
             FTG5M _FTG5M = new FTG5M();
-            for (baseegrade = 1; baseegrade <= m_ferunData.MaxNumColumns; baseegrade++)
+            for (col = 1; col <= m_ferunData.MaxNumColumns; col++)
             {
-                if (Convert.ToBoolean(m_ferunData.lds.XHoriz[baseegrade]) || Convert.ToBoolean(m_ferunData.lds.ZHoriz[baseegrade]))
+                if (Convert.ToBoolean(m_ferunData.lds.XHoriz[col]) || Convert.ToBoolean(m_ferunData.lds.ZHoriz[col]))
                 {
                     _FTG5M.ftg5m();                    
                     break; //no need to check for the rest, placing this inside the loop also makes sure that the entire loop is not executed, if only one horizontal load is present
@@ -584,11 +584,9 @@ namespace Footing
 
             if(CannedReportFlag)
             {
-                String DeleteFileLoc = startInfo.FileName;
-                File.Delete(DeleteFileLoc);
+                File.Delete(startInfo.FileName);
 
                 //Check if canned report required and define name
-                startInfo.FileName = startInfo.FileName.Remove(0);
                 startInfo.FileName = System.Windows.Forms.Application.StartupPath + "\\SF3CR.rtf";
 
                 try

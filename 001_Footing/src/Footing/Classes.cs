@@ -425,16 +425,16 @@ namespace Footing
             x_ = new double[100, 100];
             y_ = new double[100, 100];
             hld_x = new double[100];
-            hld_z = new double[100]; ;
-            w = new string('\0', 256); w = "";
-            dowels = new string('\0', 256); dowels = "";
+            hld_z = new double[100];
+            w = "";
+            dowels = "";
             GoverningColumn = new int[100];
             GoverningCombo = new int[100];
             DesignMomentColumn = new int[100];
             DesignMomentCombo = new int[100];
-            pr_buf = new string('\0', 1024); pr_buf = "";
-            userid = new string('\0', 31); userid = "";
-            net_print = new string('\0', 40); net_print = "";
+            pr_buf = "";
+            userid = "";
+            net_print = "";
         }
 
         public static void absmax(ref double a, double b)
