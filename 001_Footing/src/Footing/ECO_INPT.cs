@@ -15,7 +15,7 @@ namespace Footing
             {
                 m_ferunData = ferunData.Instance;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

@@ -18,7 +18,7 @@ namespace Footing
             {
                 m_ferunData = ferunData.Instance;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -160,7 +160,7 @@ namespace Footing
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

@@ -16,7 +16,7 @@ namespace Footing
             {
                 m_ferunData = ferunData.Instance;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

@@ -16,7 +16,7 @@ namespace Footing
                 this.m_ferunData = ferunData.Instance;
                 this.m_find_press = new FIND_PRESS();
             }
-            catch (Exception ex)
+            catch (Exception)
             { 
                    
             }

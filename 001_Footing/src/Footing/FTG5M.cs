@@ -16,7 +16,7 @@ namespace Footing
                 m_ferunData = ferunData.Instance;
             }
 
-            catch (Exception exc0)
+            catch (Exception)
             {
 
             }
@@ -29,7 +29,7 @@ namespace Footing
                 int a;
                 int i;
                 double slddepth, area1, area2, area3, area4, ftgload_inmid;
-                double rpos, mpos, theta, sqrtpos, sdepth;
+                double rpos, mpos, theta, sqrtpos;
                 slddepth = m_ferunData.totdepth - m_ferunData.ftgdepth;
                 ftgload_inmid = m_ferunData.d5 * m_ferunData.d6 / 4.0;
                 area1 = (m_ferunData.dim.ftgx / 2.0 - m_ferunData.dim.colofx) * (m_ferunData.dim.ftgz / 2.0 - m_ferunData.dim.colofz);
@@ -56,7 +56,7 @@ namespace Footing
                                 frang = Math.Tan(Math.PI / 4.0 + (m_ferunData.dflts.sl_frang  /2.0));
                                 frang *= frang;
                                 theta = Math.Abs(m_ferunData.hld_x[a]);
-                                while (Convert.ToBoolean(1))
+                                while (true)
                                 {
                                     sfregn = (m_ferunData.dflts.sl_den * frang * (slddepth + (m_ferunData.ftgdepth + rpos) / 2.0) + 2.0 * m_ferunData.dflts.sl_cohn) * (m_ferunData.ftgdepth + rpos) *  m_ferunData.dim.ftgz;
                                     if ((theta == 0.0) || (sfregn + wts * theta * theta / sqrtpos / sqrtpos >= m_ferunData.dflts.slidefos * theta))
@@ -65,7 +65,7 @@ namespace Footing
                                 }
                                 mpos = 0.0;
                                 theta = Math.Abs(m_ferunData.hld_z[a]);
-                                while (Convert.ToBoolean(1))
+                                while (true)
                                 {
                                     sfregn = (m_ferunData.dflts.sl_den * frang * (slddepth + (m_ferunData.ftgdepth  + mpos) / 2.0) + 2.0 * m_ferunData.dflts.sl_cohn) * (m_ferunData.ftgdepth + mpos) * m_ferunData.dim.ftgx;
                                     if ((theta == 0.0) || (sfregn + wts * theta * theta / sqrtpos / sqrtpos >= m_ferunData.dflts.slidefos * theta))
@@ -149,9 +149,9 @@ namespace Footing
                     m_ferunData.m_CFnPrint.fnprint("\\par\\par");
                 }
             }
-            catch (Exception exc0)
+            catch (Exception ex)
             {
-                m_ferunData.gMessageText = exc0.Message;
+                m_ferunData.gMessageText = ex.Message;
             }
         }
 
