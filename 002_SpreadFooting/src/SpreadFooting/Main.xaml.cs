@@ -41,9 +41,9 @@ namespace SpreadFooting
                 msg.Title = "Message";
 
                 msg.ShowDialog();
-                int btnClick = (int)msg.whichBtnClick();
+                int btnClick = msg.whichBtnClick();
 
-                if (btnClick == 1) {
+                if (btnClick == (int)SpreadFooting.MessageWindows.DMessageButtons.YesBtn) {
                    
 
                   if (String.Compare(m_SFDocument.nameFile, "New", true) == 0) {
@@ -76,7 +76,7 @@ namespace SpreadFooting
                     d.WriteFile();
                   }
                 }
-                else if (btnClick == 3) {
+                else if (btnClick == (int)SpreadFooting.MessageWindows.DMessageButtons.CancelBtn) {
                   e.Cancel = true;
                 }
             }

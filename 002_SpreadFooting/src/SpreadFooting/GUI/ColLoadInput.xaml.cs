@@ -375,8 +375,8 @@ namespace SpreadFooting.GUI
         {
             try
             {
-                string DebugKey = e.Key.ToString();
-                switch (DebugKey)
+                string key = e.Key.ToString();
+                switch (key)
                 {
                     case "Escape":
                         Close();

@@ -1336,7 +1336,6 @@ namespace SpreadFooting.GUI
             sfsolution.SetFootingData(dim);
 
             defaults def = new defaults();
-            def.barfile = new string(' ', 5);
             def.fy = doc.m_MPropStruct.SteelFy;
             def.fc = doc.m_MPropStruct.ConcreteFc;
             def.wt_den = doc.m_MPropStruct.Density;
