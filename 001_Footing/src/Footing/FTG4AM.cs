@@ -42,11 +42,11 @@ namespace Footing
                 string[] fd = new string[6];
                 for (int i = 0; i < 6; i++)    // zero strings
                 {
-                    sd[i] = new string((char)0, (int)162);
+                    sd[i] = new string('\0', 162);
                 }
                 for (int i = 0; i < 6; i++)    // initialize strings
                 {
-                    fd[i] = new string((char)0, (int)162);
+                    fd[i] = new string('\0', 162);
                 }
 
                 for (int i = 1; i <= 8; i++)
@@ -455,7 +455,7 @@ namespace Footing
 
                 fd[0] = sd[0];
 
-                string s1 = new string((char)0, (int)162);
+                string s1;
 
                 sd[1] = "{\\f2\\fs14X";
                 s1 = string.Format(CD4SCN.scns[294], (m_ferunData.dim.ftgx / m_ferunData.CONV0), m_ferunData.ABBR0);

@@ -67,13 +67,13 @@ namespace Footing
 				ody = new String('\0',35);
 				wt_den_factor = m_ferunData.dflts.wt_den > 0.06655092592592593 ? 1.0 : WT_SC;
 
-				tradds_x = new bdta[(int)m_ferunData.bars.s9];
+				tradds_x = new bdta[m_ferunData.bars.s9];
 				for (jj=0 ; jj < m_ferunData.bars.s9 ; jj++)
 				{
 					tradds_x[jj] = new bdta();
 					tradds_x[jj].descr = new String('\0', 3);
 				}
-				tradds_y = new bdta[(int)m_ferunData.bars.s9];
+				tradds_y = new bdta[m_ferunData.bars.s9];
 				for (jj=0 ; jj < m_ferunData.bars.s9 ; jj++)
 				{
 					tradds_y[jj] = new bdta();
