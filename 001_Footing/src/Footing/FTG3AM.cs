@@ -30,7 +30,6 @@ namespace Footing
             try
             {
                 flag = 0;
-                stress = new double[5];
 
                 b = 0;
 

@@ -27,7 +27,7 @@ namespace Footing
         public int goto355(int flag, ref int b9, int g, int h)
         {
             string[] sc1 = new string[6];
-            string[] sc2 = new string[6]; ;
+            string[] sc2 = new string[6];
             double q2;
             double q3;
             double d8;
@@ -43,7 +43,7 @@ namespace Footing
             double KyFACTOR;
             double s8 = m_ferunData.totdepth - m_ferunData.ftgdepth;
             s8 = Math.Max(s8, 0.0);
-            double slPhiAngleRAD = m_ferunData.dflts.sl_frang / 0.01745329252;  // in degrees for the table below; the trigonometry takes dflts.sl_frang, in radians
+            double slPhiAngleDEG = m_ferunData.dflts.sl_frang / 0.01745329252;  // in degrees for the table below; the trigonometry takes dflts.sl_frang, in radians
             double Cohesion = m_ferunData.dflts.sl_cohn;
 
             if (flag == 1)//calling function refers to 355
@@ -123,40 +123,40 @@ namespace Footing
                             KyFACTOR = tanphi * Math.Tan((2.0 * m_ferunData.dflts.sl_frang) / 3.0);
                             depth = Math.Max(m_ferunData.dim.ftgx, m_ferunData.dim.ftgz);
                             m_ferunData.l = Math.Min(m_ferunData.dim.ftgx, m_ferunData.dim.ftgz);
-                            if (slPhiAngleRAD <= 20)
+                            if (slPhiAngleDEG <= 20)
                             {
                                 uboverd = 2.5;
                                 KqFACTOR = 0.05;
                             }
-                            else if (slPhiAngleRAD > 20 && slPhiAngleRAD <= 25)
+                            else if (slPhiAngleDEG > 20 && slPhiAngleDEG <= 25)
                             {
-                                uboverd = 2.5 + 0.1 * (slPhiAngleRAD - 20);
-                                KqFACTOR = 0.05 + 0.01 * (slPhiAngleRAD - 20);
+                                uboverd = 2.5 + 0.1 * (slPhiAngleDEG - 20);
+                                KqFACTOR = 0.05 + 0.01 * (slPhiAngleDEG - 20);
                             }
-                            else if (slPhiAngleRAD > 25 && slPhiAngleRAD <= 30)
+                            else if (slPhiAngleDEG > 25 && slPhiAngleDEG <= 30)
                             {
-                                uboverd = 3.0 + 0.2 * (slPhiAngleRAD - 25);
-                                KqFACTOR = 0.1 + 0.01 * (slPhiAngleRAD - 25);
+                                uboverd = 3.0 + 0.2 * (slPhiAngleDEG - 25);
+                                KqFACTOR = 0.1 + 0.01 * (slPhiAngleDEG - 25);
                             }
-                            else if (slPhiAngleRAD > 30 && slPhiAngleRAD <= 35)
+                            else if (slPhiAngleDEG > 30 && slPhiAngleDEG <= 35)
                             {
-                                uboverd = 4.0 + 0.2 * (slPhiAngleRAD - 30);
-                                KqFACTOR = 0.15 + 0.02 * (slPhiAngleRAD - 30);
+                                uboverd = 4.0 + 0.2 * (slPhiAngleDEG - 30);
+                                KqFACTOR = 0.15 + 0.02 * (slPhiAngleDEG - 30);
                             }
-                            else if (slPhiAngleRAD > 35 && slPhiAngleRAD <= 40)
+                            else if (slPhiAngleDEG > 35 && slPhiAngleDEG <= 40)
                             {
-                                uboverd = 5.0 + 0.4 * (slPhiAngleRAD - 35);
-                                KqFACTOR = 0.25 + 0.02 * (slPhiAngleRAD - 35);
+                                uboverd = 5.0 + 0.4 * (slPhiAngleDEG - 35);
+                                KqFACTOR = 0.25 + 0.02 * (slPhiAngleDEG - 35);
                             }
-                            else if (slPhiAngleRAD > 40 && slPhiAngleRAD <= 45)
+                            else if (slPhiAngleDEG > 40 && slPhiAngleDEG <= 45)
                             {
-                                uboverd = 7.0 + 0.4 * (slPhiAngleRAD - 40);
-                                KqFACTOR = 0.35 + 0.03 * (slPhiAngleRAD - 40);
+                                uboverd = 7.0 + 0.4 * (slPhiAngleDEG - 40);
+                                KqFACTOR = 0.35 + 0.03 * (slPhiAngleDEG - 40);
                             }
                             else
                             {
-                                uboverd = 9.0 + 0.66666 * (slPhiAngleRAD - 45);
-                                KqFACTOR = 0.5 + 0.03333 * (slPhiAngleRAD - 45);
+                                uboverd = 9.0 + 0.66666 * (slPhiAngleDEG - 45);
+                                KqFACTOR = 0.5 + 0.03333 * (slPhiAngleDEG - 45);
                             }
                             uboverd *= depth;
                             width = 1.0 + KqFACTOR * s8 / depth;
