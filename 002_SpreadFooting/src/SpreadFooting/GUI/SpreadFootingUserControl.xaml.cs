@@ -31,9 +31,9 @@ namespace SpreadFooting.GUI
         private bool ModifiedThickness;
         public System.Windows.Forms.DataGridView LdMgr_grid;
         public System.Windows.Forms.DataGridView LdCombGrid;
-        private bool m_BISEdited;
+        private bool m_bIsEdited;
         private static string m_NameFile = "New";
-        public bool Edited { get { return m_BISEdited; } set { m_BISEdited = value; } }
+        public bool Edited { get { return m_bIsEdited; } set { m_bIsEdited = value; } }
         public static string NameFile { get { return m_NameFile; } set { m_NameFile = value; } }
 
         public SpreadFootingUserControl()
@@ -1305,16 +1305,16 @@ namespace SpreadFooting.GUI
             FootingDLL sfsolution = new FootingDLL();
             string[] Units = new string[10];
 
-            Units[0] = String.Copy(doc.GetUnitAbbreviationLength(doc.m_UnitStruct.LoadsLength));
-            Units[1] = String.Copy(doc.GetUnitAbbreviationForce(doc.m_UnitStruct.LoadsForce));
-            Units[2] = String.Copy(doc.GetUnitAbbreviationLength(doc.m_UnitStruct.YieldStressLength));
-            Units[3] = String.Copy(doc.GetUnitAbbreviationForce(doc.m_UnitStruct.YieldStressForce));
-            Units[4] = String.Copy(doc.GetUnitAbbreviationLength(doc.m_UnitStruct.DensityLength));
-            Units[5] = String.Copy(doc.GetUnitAbbreviationForce(doc.m_UnitStruct.DensityForce));
-            Units[6] = String.Copy(doc.GetUnitAbbreviationLength(doc.m_UnitStruct.ThicknessLength));
-            Units[7] = String.Copy(doc.GetUnitAbbreviationAngle(doc.m_UnitStruct.PhiAngle));
-            Units[8] = String.Copy(doc.GetUnitAbbreviationLength(doc.m_UnitStruct.StressesLength));
-            Units[9] = String.Copy(doc.GetUnitAbbreviationForce(doc.m_UnitStruct.StressesForce));
+            Units[0] = doc.GetUnitAbbreviationLength(doc.m_UnitStruct.LoadsLength);
+            Units[1] = doc.GetUnitAbbreviationForce(doc.m_UnitStruct.LoadsForce);
+            Units[2] = doc.GetUnitAbbreviationLength(doc.m_UnitStruct.YieldStressLength);
+            Units[3] = doc.GetUnitAbbreviationForce(doc.m_UnitStruct.YieldStressForce);
+            Units[4] = doc.GetUnitAbbreviationLength(doc.m_UnitStruct.DensityLength);
+            Units[5] = doc.GetUnitAbbreviationForce(doc.m_UnitStruct.DensityForce);
+            Units[6] = doc.GetUnitAbbreviationLength(doc.m_UnitStruct.ThicknessLength);
+            Units[7] = doc.GetUnitAbbreviationAngle(doc.m_UnitStruct.PhiAngle);
+            Units[8] = doc.GetUnitAbbreviationLength(doc.m_UnitStruct.StressesLength);
+            Units[9] = doc.GetUnitAbbreviationForce(doc.m_UnitStruct.StressesForce);
             sfsolution.SetUnits(Units);
 
             dimensions dim = new dimensions();
