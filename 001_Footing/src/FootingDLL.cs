@@ -426,7 +426,7 @@ namespace Footing
             if (!(Convert.ToBoolean(m_ferunData.MaxNumColumns)))
             {
                 m_ferunData.gMessageText = CD4SCN.scns[0];
-                _gMessageText = string.Copy(m_ferunData.gMessageText);
+                _gMessageText = m_ferunData.gMessageText;
                 m_ferunData.Dispose();
                 return 1;
             }
@@ -466,7 +466,7 @@ namespace Footing
             {               
                  if (m_ferunData.gMessageText != null)
                  {
-                     _gMessageText = string.Copy(m_ferunData.gMessageText);
+                     _gMessageText = m_ferunData.gMessageText;
                  }
                  m_ferunData.Dispose();
                 return -1;
@@ -479,7 +479,7 @@ namespace Footing
             {
                 if (m_ferunData.gMessageText != null)
                 {
-                    _gMessageText = string.Copy(m_ferunData.gMessageText);
+                    _gMessageText = m_ferunData.gMessageText;
                 }
                 m_ferunData.Dispose();                
                 return -1;
@@ -491,7 +491,7 @@ namespace Footing
             {
                 if (m_ferunData.gMessageText != null)
                 {
-                    _gMessageText = string.Copy(m_ferunData.gMessageText);
+                    _gMessageText = m_ferunData.gMessageText;
                 }
                 m_ferunData.Dispose();                
                 return -1;
@@ -512,7 +512,7 @@ namespace Footing
                 {
                     if (m_ferunData.gMessageText != null)
                     {
-                        _gMessageText = string.Copy(m_ferunData.gMessageText);
+                        _gMessageText = m_ferunData.gMessageText;
                     }
                     m_ferunData.Dispose();
                     return -1;
@@ -525,7 +525,7 @@ namespace Footing
                 {
                     if (m_ferunData.gMessageText != null)
                     {
-                        _gMessageText = string.Copy(m_ferunData.gMessageText);
+                        _gMessageText = m_ferunData.gMessageText;
                     }
                     m_ferunData.Dispose();
                     return -1; 
@@ -543,7 +543,7 @@ namespace Footing
                 {
                     if (m_ferunData.gMessageText != null)
                     {
-                        _gMessageText = string.Copy(m_ferunData.gMessageText);
+                        _gMessageText = m_ferunData.gMessageText;
                     }
                     m_ferunData.Dispose();                    
                     return -1; 
@@ -553,7 +553,7 @@ namespace Footing
                 {
                     if (m_ferunData.gMessageText != null)
                     {
-                        _gMessageText = string.Copy(m_ferunData.gMessageText);
+                        _gMessageText = m_ferunData.gMessageText;
                     }
                     m_ferunData.Dispose();                  
                     return -1;
@@ -616,7 +616,7 @@ namespace Footing
 
             if (m_ferunData.gMessageText != null)
             {
-                _gMessageText = string.Copy(m_ferunData.gMessageText);
+                _gMessageText = m_ferunData.gMessageText;
             }
 
             m_ferunData.Dispose();
