@@ -395,7 +395,7 @@ namespace Footing
                 new Unit("Radians", "Rad", 1.0),
                 new Unit("Degress", "Deg", 0.01745329252),
                 new Unit("Fahrenheit", "F ", 1.0),
-                new Unit("Celsius", "C ", 5.0 / 9.0),
+                new Unit("Celsius", "C ", 9.0 / 5.0),
                 new Unit("Pounds", "Lb", 1.0),
                 new Unit("Kilograms", "kgf", 2.204622),
                 new Unit("Miles per Hour", "mph", 5280 * 12.0),

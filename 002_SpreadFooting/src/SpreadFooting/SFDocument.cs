@@ -50,7 +50,7 @@ namespace SpreadFooting.SFD
             temp[12] = new Unit("Radians", "Rad", 1.0);
             temp[13] = new Unit("Degress", "Deg", 0.01745329252);
             temp[14] = new Unit("Fahrenheit", "F", 1);
-            temp[15] = new Unit("Celsius", "C", 5.0 / 9.0);
+            temp[15] = new Unit("Celsius", "C", 9.0 / 5.0);
             temp[16] = new Unit("Pounds", "Lb", 1.0);
             temp[17] = new Unit("Kilograms", "kgf", 2.204622);
             temp[18] = new Unit("Miles per Hour", "mph", 5280.0 * 12.0);
