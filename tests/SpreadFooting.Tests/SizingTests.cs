@@ -44,6 +44,13 @@ namespace SpreadFooting.Tests
                 Assert.Equal(2, ferunData.Instance.MaxNumColumns);
                 dll.Dispose();
             }
+
+            // Disposing a solve's data again, once the next solve has its own, leaves the new data alone
+            ferunData first = ferunData.Instance;
+            first.Dispose();
+            ferunData next = ferunData.Instance;
+            first.Dispose();
+            Assert.Same(next, ferunData.Instance);
         }
 
         private static double PlanWithSoilFriction(double phi)

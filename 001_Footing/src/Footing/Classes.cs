@@ -454,7 +454,7 @@ namespace Footing
 
         public void Dispose()
         {
-            if (m_ferunData != null)
+            if (JobInfo != null)
             {
                 if (bars != null)
                 {
@@ -518,7 +518,8 @@ namespace Footing
                 w_ = null;
                 x_ = null;
                 y_ = null;
-                m_ferunData = null;
+                if (m_ferunData == this)
+                    m_ferunData = null;
                 dflts.barfile = null;
                 dflts = null;
                 dim1.descr = null;
