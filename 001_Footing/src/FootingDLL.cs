@@ -456,11 +456,12 @@ namespace Footing
 
             //Generate the first Laod Combination, if the Footing is sized this is the first undersized Load Combination, rowchk = 1
             FTG1M _FTG1M = new FTG1M();
-            _FTG1M.ftg1m();
+            rc = _FTG1M.ftg1m();
             
             //Create load combination           
             FTG2M _FTG2M = new FTG2M();
-            rc = _FTG2M.ftg2m();
+            if (rc != -1)
+                rc = _FTG2M.ftg2m();
             
             if (rc == -1)
             {               

@@ -53,8 +53,7 @@ namespace SpreadFooting.Tests
             Data.gNumLoadCombos = Combos.Count;
             Data.dim = (dimensions)typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Data.dim1, null);
             Data.chkftg = Data.sqftg = 0;
-            new FTG1M().ftg1m();
-            if (new FTG2M().ftg2m() == -1)
+            if (new FTG1M().ftg1m() == -1 || new FTG2M().ftg2m() == -1)
                 return -1;
             return new FTG3AM().ftg3am(0, 1, 1);
         }

@@ -89,7 +89,7 @@ namespace SpreadFooting.Tests
 
             Assert.Equal(-1, engine.Size());
             ferunData data = engine.Data;
-            Func<int>[] stages = { () => new FTG2M().ftg2m(), () => new FTG3AM().ftg3am(0, 1, 1), () => new FTG3M().ftg3m(),
+            Func<int>[] stages = { () => new FTG1M().ftg1m(), () => new FTG2M().ftg2m(), () => new FTG3AM().ftg3am(0, 1, 1), () => new FTG3M().ftg3m(),
                 () => new FTG4AM().ftg4am(), () => new FTG4M().ftg4m() };
             foreach (Func<int> stage in stages)
             {

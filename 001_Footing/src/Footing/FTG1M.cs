@@ -86,7 +86,7 @@ namespace Footing
         }
 
 
-        public void ftg1m()
+        public int ftg1m()
         {
             try
             {
@@ -159,9 +159,12 @@ namespace Footing
                         m_ferunData.hld_z[b] = m_ferunData.lds.ZHoriz[b];
                     }
                 }
+                return 1;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                m_ferunData.gMessageText = ex.Message;
+                return -1;
             }
         }
     }
