@@ -24,6 +24,7 @@ namespace Footing
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

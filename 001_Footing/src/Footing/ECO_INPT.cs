@@ -17,6 +17,7 @@ namespace Footing
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

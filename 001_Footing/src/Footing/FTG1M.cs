@@ -20,6 +20,7 @@ namespace Footing
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -18,6 +18,7 @@ namespace Footing
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -16,7 +16,7 @@ namespace Footing
             }
             catch (Exception )
             {
-                return;
+                throw;
             }
         }
         public int ftg3am(int back, int g, int h)

@@ -29,6 +29,7 @@ namespace Footing
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -18,7 +18,7 @@ namespace Footing
             }
             catch (Exception)
             { 
-                   
+                throw;
             }
         }
 

@@ -15,7 +15,7 @@ namespace Footing
             {
                 m_ferunData = ferunData.Instance;
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
 		}
 		/// <summary>
 		/// Does design of bottom and top reinforcing in both directions of the footing.

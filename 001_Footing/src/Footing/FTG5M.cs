@@ -18,7 +18,7 @@ namespace Footing
 
             catch (Exception)
             {
-
+                throw;
             }
         }
         public void ftg5m()

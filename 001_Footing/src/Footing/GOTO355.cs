@@ -15,6 +15,7 @@ namespace Footing
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
