@@ -80,6 +80,29 @@ namespace SpreadFooting.Tests
         }
 
         [Fact]
+        public void AFixedDimensionLeavesTheOtherAtItsUserMinimum()
+        {
+            foreach (bool zFixed in new[] { true, false })
+            {
+                Engine engine = new Engine();
+                engine.Dim.colx = engine.Dim.colz = 36;     // as wide as the 3 ft minimum footing
+                if (zFixed)
+                    engine.Dim.ftgz = 8;
+                else
+                    engine.Dim.ftgx = 8;
+                engine.Combos.Add("1.4D");
+                engine.AddLoad(1, -10);
+                string project = Path.Combine(m_Dir, "fixed");
+
+                Assert.Equal(1, engine.Solve(project));
+
+                string rtf = File.ReadAllText(project + ".rtf");
+                Assert.Contains(CD4SCN.scns[zFixed ? 351 : 352], rtf);
+                Assert.DoesNotContain("Column Size", rtf);
+            }
+        }
+
+        [Fact]
         public void AFailingStageReturnsTheErrorWithItsMessage()
         {
             Engine engine = new Engine();

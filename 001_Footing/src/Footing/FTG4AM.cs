@@ -549,7 +549,7 @@ namespace Footing
                     else
                     {
                         /* is it controlled by the minimum dimension of a kind of column(its limiting dimensions) */
-                        if (!Convert.ToBoolean(m_ferunData.dim1.ftgz) && m_ferunData.dim.ftgx == m_ferunData.dim1.colx || m_ferunData.dim.ftgx == m_ferunData.dim1.colz)
+                        if (!Convert.ToBoolean(m_ferunData.dim1.ftgz) && (m_ferunData.dim.ftgx == m_ferunData.dim1.colx || m_ferunData.dim.ftgx == m_ferunData.dim1.colz))
                         {
                             m_ferunData.pr_buf = CD4SCN.scns[357];
                             m_ferunData.m_CFnPrint.fnprint(m_ferunData.pr_buf);
@@ -592,7 +592,7 @@ namespace Footing
                     }
                     else
                     {
-                        if (!Convert.ToBoolean(m_ferunData.dim1.ftgx) && m_ferunData.dim.ftgz == m_ferunData.dim1.colz || m_ferunData.dim.ftgz == m_ferunData.dim1.colx)
+                        if (!Convert.ToBoolean(m_ferunData.dim1.ftgx) && (m_ferunData.dim.ftgz == m_ferunData.dim1.colz || m_ferunData.dim.ftgz == m_ferunData.dim1.colx))
                         {
                             m_ferunData.pr_buf = CD4SCN.scns[358];
                             m_ferunData.m_CFnPrint.fnprint(m_ferunData.pr_buf);
