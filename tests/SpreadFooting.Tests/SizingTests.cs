@@ -53,6 +53,26 @@ namespace SpreadFooting.Tests
             Assert.Same(next, ferunData.Instance);
         }
 
+        [Fact]
+        public void AFixedDimensionPastItsMaximumIsHeldToIt()
+        {
+            double[][] plans = new double[2][];
+            for (int zFixed = 0; zFixed < 2; zFixed++)
+            {
+                Engine engine = new Engine();
+                if (zFixed == 1)
+                    engine.Dim.ftgz = 25;               // the maximum is 20 ft
+                else
+                    engine.Dim.ftgx = 25;
+                engine.Combos.Add("1.4D");
+                engine.AddLoad(1, -300);
+                Assert.NotEqual(-1, engine.Size());
+                plans[zFixed] = new[] { engine.Data.dim.ftgx, engine.Data.dim.ftgz };
+            }
+            Assert.Equal(240, plans[0][0]);
+            Assert.Equal(new[] { plans[0][1], plans[0][0] }, plans[1]);
+        }
+
         private static double PlanWithSoilFriction(double phi)
         {
             Engine engine = new Engine();

@@ -185,13 +185,14 @@ namespace Footing
                             else if (Convert.ToBoolean(m_ferunData.dim1.ftgz) && !Convert.ToBoolean(m_ferunData.dim1.ftgx))
                             {
                                 m_ferunData.c6 = 2;
+                                m_ferunData.dim.ftgz = Math.Min(m_ferunData.dim.ftgz, m_ferunData.dflts.zmax);
+
                                 // Check for the minimum dimension - X Dimension
                                 if (m_ferunData.dim.ftgx < m_ferunData.ftgdepth * m_ferunData.dflts.minratx)
                                 {
                                     m_ferunData.dim.ftgx = m_ferunData.ftgdepth * m_ferunData.dflts.minratx;
                                     m_ferunData.GoverningColumn[0] = m_ferunData.lds.LoadId[h];
                                     m_ferunData.GoverningCombo[0] = g + 1;
-                                    m_ferunData.dim.ftgz = Math.Min(m_ferunData.dim.ftgz, m_ferunData.dflts.zmax);
                                     for (s = 1; s <= 5; s++)
                                     {
                                         m_ferunData.shrstr2[s] = 0;
