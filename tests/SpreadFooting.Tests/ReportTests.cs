@@ -80,6 +80,30 @@ namespace SpreadFooting.Tests
         }
 
         [Fact]
+        public void TopSteelRowsCloseTheirGroupsWhicheverSideNeedsNone()
+        {
+            int[] depth = new int[2];
+            for (int side = 0; side < 2; side++)
+            {
+                Engine engine = new Engine();
+                engine.Combos.AddRange(new[] { "1.2D + 1.6L", "0.9D + 1.6W" });
+                engine.AddLoad(1, -100, -50, 20, 40);
+                if (side == 0)
+                    engine.Loads[1].ZWind = 100;    // top steel parallel to X only
+                else
+                    engine.Loads[1].XWind = 100;    // top steel parallel to Z only
+                string project = Path.Combine(m_Dir, "top" + side);
+
+                Assert.Equal(1, engine.Solve(project));
+
+                string rtf = File.ReadAllText(project + ".rtf");
+                depth[side] = GroupsLeftOpen(rtf.Substring(0, rtf.IndexOf("QUANTITIES")));
+            }
+            Assert.Equal(2, depth[0]);
+            Assert.Equal(depth[0], depth[1]);
+        }
+
+        [Fact]
         public void AFixedDimensionLeavesTheOtherAtItsUserMinimum()
         {
             foreach (bool zFixed in new[] { true, false })

@@ -896,7 +896,7 @@ namespace Footing
                                 m_ferunData.pr_buf = String.Format("{0,-63}", CD4SCN.scns[334]);
 								m_ferunData.m_CFnPrint.fnprint(m_ferunData.pr_buf);
 								m_ferunData.m_CFnPrint.fnprint("{\\f2\\fs14");
-								m_ferunData.pr_buf = String.Format("{0,36}", " ");
+								m_ferunData.pr_buf = String.Format("{0,36}", " ") + "}";
 							}
 							m_ferunData.m_CFnPrint.fnprint(m_ferunData.pr_buf);
 						}
