@@ -22,6 +22,7 @@ namespace SpreadFooting.Tests
         };
         public List<string> Combos = new List<string>();
         public SortedDictionary<int, ColumnLoadsStruct> Loads = new SortedDictionary<int, ColumnLoadsStruct>();
+        public JobInfoStruct Job = new JobInfoStruct { Job = "Test job", FootingID = "F-1", DesignedBy = "QA", Filename = "proj" };
         public ferunData Data;
 
         public static string Shipped(string name)
@@ -46,7 +47,7 @@ namespace SpreadFooting.Tests
             dll.SetDesignCriteria(Dflts);
             dll.SetCombinations(Combos);
             dll.SetLoads(Loads, new SurchargeLoadsStruct());
-            dll.SetJobInfoGroup(new JobInfoStruct { Job = "Test job", FootingID = "F-1", DesignedBy = "QA", Filename = "proj" });
+            dll.SetJobInfoGroup(Job);
             typeof(FootingDLL).GetMethod("ReadBarfile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dll, new object[] { Shipped("bars.dat") });
 
             Data.width = 132;

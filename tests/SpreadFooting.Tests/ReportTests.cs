@@ -52,6 +52,8 @@ namespace SpreadFooting.Tests
             engine.AddLoad(1, -100, -50, 20, 40);
             engine.Loads[1].ZWind = 100;            // top steel and a rectangular plan: fragments that close one group too many
             engine.Dim.ftgz = 10;
+            engine.Job.DesignedBy = "J. \u00d8deg\u00e5rd {QA";
+            engine.Loads[1].LoadDescription = "Pier \\A}";
             string project = Path.Combine(m_Dir, "proj");
 
             Assert.Equal(1, engine.Solve(project));
@@ -62,6 +64,8 @@ namespace SpreadFooting.Tests
             foreach (int heading in new[] { 266, 343, 346, 347 })
                 Assert.Contains(CD4SCN.scns[heading].Trim(), rtf);
             Assert.Contains("FOOTING ID : F-1", rtf);
+            Assert.Contains("DESIGNED BY : J. \\u216?deg\\u229?rd \\{QA\\par", rtf);
+            Assert.Contains("Pier \\\\A\\}", rtf);
             Assert.Contains("X Dimension = " + (engine.Data.dim.ftgx / 12).ToString("f3").PadLeft(12) + "  Ft", rtf);
             Assert.Contains("Z Dimension = " + (engine.Data.dim.ftgz / 12).ToString("f3").PadLeft(12) + "  Ft", rtf);
             Assert.Contains("SHEAR STRESSES (ONE WAY)", rtf);

@@ -41,10 +41,28 @@ namespace Footing
             fnprint("\\paperw15840\\paperh12240\\margl720\\margr720\\margt720\\margb720\\landscape");
             PrintSubHeaders(252);
             fnprint("{\\f2\\fs14\\par");
-            fnprint("   JOB         : " + m_ferunData.JobInfo.Job + "\\par");
-            fnprint("   DESIGNED BY : " + m_ferunData.JobInfo.DesignedBy + "\\par");
-            fnprint("   FILE        : " + m_ferunData.JobInfo.Filename + "\\par\\par}");
-            fnprint("{\\f2\\fs14 " + string.Format(CD4SCN.scns[254], m_ferunData.JobInfo.FootingID));
+            fnprint("   JOB         : " + EscapeRTF(m_ferunData.JobInfo.Job) + "\\par");
+            fnprint("   DESIGNED BY : " + EscapeRTF(m_ferunData.JobInfo.DesignedBy) + "\\par");
+            fnprint("   FILE        : " + EscapeRTF(m_ferunData.JobInfo.Filename) + "\\par\\par}");
+            fnprint("{\\f2\\fs14 " + string.Format(CD4SCN.scns[254], EscapeRTF(m_ferunData.JobInfo.FootingID)));
+        }
+
+        /// <summary>
+        /// The user's text as RTF: backslashes and braces escaped, characters past ASCII as \uN?
+        /// </summary>
+        public static string EscapeRTF(string text)
+        {
+            StringBuilder rtf = new StringBuilder();
+            foreach (char c in text)
+            {
+                if (c == '\\' || c == '{' || c == '}')
+                    rtf.Append('\\').Append(c);
+                else if (c > 127)
+                    rtf.Append("\\u").Append((short)c).Append('?');
+                else
+                    rtf.Append(c);
+            }
+            return rtf.ToString();
         }
 
         /// <summary>

@@ -145,7 +145,7 @@ namespace Footing
                 m_ferunData.m_CFnPrint.fnprint("\\par");
                 m_ferunData.pr_buf = string.Format(CD4SCN.scns[345],
                                     m_ferunData.lds.LoadId[n],
-                                    m_ferunData.lds.Description[n].Trim());
+                                    CFnPrint.EscapeRTF(m_ferunData.lds.Description[n].Trim()));
                 m_ferunData.m_CFnPrint.fnprint(m_ferunData.pr_buf);
             }
 
