@@ -28,23 +28,6 @@ namespace SpreadFooting.GUI
                 return;
             if (Validations.InputKeyValidate(m_IncLoadKey) != -1)
                 return;
-
-            if (m_IncLength.Text.Length != 0)
-            {
-                m_SFDocumnet.m_DesignIncrementStruct.IncrementL =
-                    Convert.ToDouble(m_IncLength.Text);
-            }
-            if (m_IncThick.Text.Length != 0)
-            {
-                m_SFDocumnet.m_DesignIncrementStruct.IncrementT =
-                    Convert.ToDouble(m_IncThick.Text);
-            }
-            if (m_IncLoadKey.Text.Length != 0)
-            {
-                m_SFDocumnet.m_DesignIncrementStruct.IncrementK =
-                    Convert.ToDouble(m_IncLoadKey.Text);
-            }
-
             if (Validations.InputKeyValidate(m_MaxDimX) != -1)
                 return;
             if (Validations.InputKeyValidate(m_MaxDimZ) != -1)
@@ -61,6 +44,22 @@ namespace SpreadFooting.GUI
                 return;
             if (Validations.InputKeyValidate(m_MinRatZ) != -1)
                 return;
+
+            if (m_IncLength.Text.Length != 0)
+            {
+                m_SFDocumnet.m_DesignIncrementStruct.IncrementL =
+                    Convert.ToDouble(m_IncLength.Text);
+            }
+            if (m_IncThick.Text.Length != 0)
+            {
+                m_SFDocumnet.m_DesignIncrementStruct.IncrementT =
+                    Convert.ToDouble(m_IncThick.Text);
+            }
+            if (m_IncLoadKey.Text.Length != 0)
+            {
+                m_SFDocumnet.m_DesignIncrementStruct.IncrementK =
+                    Convert.ToDouble(m_IncLoadKey.Text);
+            }
 
             if (m_MaxDimX.Text.Length != 0)
             {
