@@ -71,8 +71,7 @@ namespace SpreadFooting.GUI
 				
                 System.Data.DataRow Row = m_SFDocumnet.DTableLdMgr.NewRow();
 
-				if ( m_CLoadStruct.LoadId > 0)
-					Row["ID"] = m_CLoadStruct.LoadId;
+				Row["ID"] = m_CLoadStruct.LoadId;
 
 				if ( m_CLoadStruct.LoadDescription.Length != 0)
 					Row["LoadManager"] = m_CLoadStruct.LoadDescription;
