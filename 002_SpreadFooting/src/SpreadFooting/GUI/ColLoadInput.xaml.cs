@@ -304,6 +304,7 @@ namespace SpreadFooting.GUI
                 m_ZRoof.Text = nTmpVal == 0 ? 0.ToString() : Validations.DisplayFormatDoubleValue(nTmpVal);
                 nTmpVal = m_CLoadStruct.ZSeismic;
                 m_ZSeismic.Text = nTmpVal == 0 ? 0.ToString() : Validations.DisplayFormatDoubleValue(nTmpVal);
+                m_CLoadStruct = new ColumnLoadsStruct();    // OK fills it and copies it to the stored load once it is valid
                 m_Description.Focus();
             }
             else
