@@ -175,6 +175,14 @@ namespace SpreadFooting.GUI
             m_CLoadStruct.LoadDescription = m_Description.Text.Trim();
             if (IsEdit)
             {
+                if (m_CLoadStruct.LoadId != EditLoadID && m_SFDocumnet.m_LoadsArray.ContainsKey(m_CLoadStruct.LoadId))
+                {
+                    ErrorMessage msg = new ErrorMessage("Load ID must be unique, please enter another ID.");
+                    msg.Owner = Application.Current.MainWindow;
+                    msg.Title = "Error";
+                    msg.ShowDialog();
+                    return;
+                }
                 ////set column
                 m_SFDocumnet.m_LoadsArray[EditLoadID].LoadId = m_CLoadStruct.LoadId;
                 m_SFDocumnet.m_LoadsArray[EditLoadID].LoadDescription = m_CLoadStruct.LoadDescription.Trim();
@@ -195,6 +203,9 @@ namespace SpreadFooting.GUI
                 m_SFDocumnet.m_LoadsArray[EditLoadID].ZSeismic = m_CLoadStruct.ZSeismic;
                 m_SFDocumnet.m_LoadsArray[EditLoadID].XHoriz = m_CLoadStruct.XHoriz;
                 m_SFDocumnet.m_LoadsArray[EditLoadID].ZHoriz = m_CLoadStruct.ZHoriz;
+                ColumnLoadsStruct edited = m_SFDocumnet.m_LoadsArray[EditLoadID];   // the list keys each load by its ID
+                m_SFDocumnet.m_LoadsArray.Remove(EditLoadID);
+                m_SFDocumnet.m_LoadsArray.Add(edited.LoadId, edited);
                 m_SFDocumnet.DTableLdMgr.Rows.RemoveAt(this.selectedIndex);
                 DataRow oRow = m_SFDocumnet.DTableLdMgr.NewRow();
                 if (m_Id.Text.Length != 0)
