@@ -627,17 +627,16 @@ namespace SpreadFooting.SFD {
             else
             {
                 uint.TryParse(str, out value);
+            }
 
-                if (value == 0)
-                {
-                    errMessage = new MessageWindows.ErrorMessage("Invalid value for Size.");
-                    errMessage.Owner = System.Windows.Application.Current.MainWindow;
-                    errMessage.Title = "Error";
-                    errMessage.ShowDialog();
-                    textBox.Focus();
-                    return 0;
-                }
-
+            if (value == 0)
+            {
+                errMessage = new MessageWindows.ErrorMessage("Invalid value for Size.");
+                errMessage.Owner = System.Windows.Application.Current.MainWindow;
+                errMessage.Title = "Error";
+                errMessage.ShowDialog();
+                textBox.Focus();
+                return 0;
             }
 
             return -1;
