@@ -1423,13 +1423,11 @@ namespace SpreadFooting.GUI
                         v_Message.Title = "Error";
                         v_Message.ShowDialog();
                         v_Message = null;
+                        sfsolution.Dispose();
                         return;
                     }
-                    if (result != -1)
-                    {
-                        sfsolution.Dispose();
-                        sfsolution = null;
-                    }
+                    sfsolution.Dispose();
+                    sfsolution = null;
                 }
                 catch (Exception)
                 {
