@@ -570,7 +570,7 @@ namespace SpreadFooting.GUI
 
         private void Button_Help_Click(object sender, RoutedEventArgs e)
         {
-            string path = @"SpreadFooting.pdf";
+            string path = System.Windows.Forms.Application.StartupPath + "\\SpreadFooting.pdf";
             if (File.Exists(path))
             {
                 System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo
