@@ -1684,7 +1684,7 @@ namespace SpreadFooting.GUI
                 return;
 
             tabList.SelectedItem = ((System.Windows.Controls.TabItem)tabList.Items[tabList.SelectedIndex + deltaIdx]);
-            while (((System.Windows.Controls.TabItem)tabList.SelectedItem).Visibility == System.Windows.Visibility.Collapsed)
+            while (((System.Windows.Controls.TabItem)tabList.SelectedItem).Visibility == System.Windows.Visibility.Collapsed && tabList.SelectedIndex + deltaIdx >= 0 && tabList.SelectedIndex + deltaIdx <= lastIdx)
             {
                 tabList.SelectedItem = ((System.Windows.Controls.TabItem)tabList.Items[tabList.SelectedIndex + deltaIdx]);
             }            
