@@ -271,7 +271,7 @@ namespace SpreadFooting.SFD {
                 textBox.MaxLength = 15;
                 if (key == "Tab") return;
 
-                if (key == "Subtract")
+                if ((key == "Subtract") || (key == "OemMinus"))
                 {
                     if (textBox.Text.IndexOf('-', 0) == -1)
                     {
