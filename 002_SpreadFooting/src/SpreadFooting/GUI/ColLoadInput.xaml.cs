@@ -173,16 +173,16 @@ namespace SpreadFooting.GUI
                 return;
             }
             m_CLoadStruct.LoadDescription = m_Description.Text.Trim();
+            if ((!IsEdit || m_CLoadStruct.LoadId != EditLoadID) && m_SFDocumnet.m_LoadsArray.ContainsKey(m_CLoadStruct.LoadId) == true)
+            {
+                ErrorMessage msg = new ErrorMessage("Load ID must be unique, please enter another ID.");
+                msg.Owner = Application.Current.MainWindow;
+                msg.Title = "Error";
+                msg.ShowDialog();
+                return;
+            }
             if (IsEdit)
             {
-                if (m_CLoadStruct.LoadId != EditLoadID && m_SFDocumnet.m_LoadsArray.ContainsKey(m_CLoadStruct.LoadId))
-                {
-                    ErrorMessage msg = new ErrorMessage("Load ID must be unique, please enter another ID.");
-                    msg.Owner = Application.Current.MainWindow;
-                    msg.Title = "Error";
-                    msg.ShowDialog();
-                    return;
-                }
                 ////set column
                 m_SFDocumnet.m_LoadsArray[EditLoadID].LoadId = m_CLoadStruct.LoadId;
                 m_SFDocumnet.m_LoadsArray[EditLoadID].LoadDescription = m_CLoadStruct.LoadDescription.Trim();
@@ -216,14 +216,6 @@ namespace SpreadFooting.GUI
             }
             else
             {
-                if (m_SFDocumnet.m_LoadsArray.ContainsKey(m_CLoadStruct.LoadId) == true)
-                {
-                    ErrorMessage msg = new ErrorMessage("Load ID must be unique, please enter another ID.");
-                    msg.Owner = Application.Current.MainWindow;
-                    msg.Title = "Error";
-                    msg.ShowDialog();
-                    return;
-                }
                 ////save column
                 m_SFDocumnet.m_LoadsArray.Add(m_CLoadStruct.LoadId, m_CLoadStruct);
                 m_SFDocumnet.DTableLdMgr.Clear();
