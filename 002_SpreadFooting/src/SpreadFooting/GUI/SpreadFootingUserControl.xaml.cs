@@ -1415,7 +1415,7 @@ namespace SpreadFooting.GUI
                 try
                 {
                     string ErrorMsgText = "";
-                    int result = sfsolution.prf_dsgn(SFDPath, SFDOPath, dataDir, Numberofcombos, ref ErrorMsgText, evaluationExpired);
+                    sfsolution.prf_dsgn(SFDPath, SFDOPath, dataDir, Numberofcombos, ref ErrorMsgText, evaluationExpired);
                     if (ErrorMsgText != "")
                     {
                         ErrorMessage v_Message = new ErrorMessage(ErrorMsgText);
